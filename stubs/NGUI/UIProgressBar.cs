@@ -1,0 +1,11 @@
+// Stand-in for NGUI's UIProgressBar: a fill value kept in 0..1.
+using UnityEngine;
+
+public class UIProgressBar : MonoBehaviour {
+    float mValue = 1f;
+
+    public float value {
+        get { return mValue; }
+        set { mValue = Mathf.Clamp01(value); }
+    }
+}
