@@ -16,6 +16,6 @@ public class DebugScript : MonoBehaviour {
 	{
 		// This throws if the weapon system or its weapon is not set up yet.
 		GUILayout.Label(WeaponSystem.instance.Wepon.WeponType.ToString());
-		GUILayout.Label(WeaponSystem.instance.Wepon.bullets.ToString());
+		GUILayout.Label(WeaponSystem.instance.bullets.ToString());
 	}
 }

@@ -171,10 +171,9 @@ public class InPuts : MonoBehaviour
 				}
 				else if(angle <= -45f)
 				{
-					// This branch leaves directionSet false, so the swipe can still be
-					// reclassified while held and a release fires the weapon.
 					CurrentInput  = enumInputAction.jump;
 					activeInput = false;
+					directionSet = true;
 				}
 			}
 			else if(Input.mousePosition.y -currentPos.y >20f)

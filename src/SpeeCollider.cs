@@ -48,7 +48,7 @@ public class SpeeCollider : MonoBehaviour {
 		{
 			CharacterState.Instance.ChangeSpeed(speedType);
 			
-			if (PlayerPrefs.GetInt ("MusicActive", 1) == 1 && Clip) {
+			if (PlayerPrefs.GetInt ("SoundsActive", 1) == 1 && Clip) {
 				
 				CharacterController.instance.GetComponent<AudioSource>().PlayOneShot(Clip);
 				

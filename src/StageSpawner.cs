@@ -182,7 +182,7 @@ public class StageSpawner : MonoBehaviour
         for (int i = 0; i < Depth - 1; i++)
         {
 
-            if (LD.BlockPreFabs.Count < (i - 1))
+            if (LD.BlockPreFabs.Count < (i + 1))
             {
                 GameObject Go = Instantiate(LD.EndBlock);
                 Vector3 pos = Blocks.Last().transform.position + new Vector3(0, 0, 20);
@@ -207,7 +207,7 @@ public class StageSpawner : MonoBehaviour
             obj.transform.position = pos1;
             obj.transform.parent = Coantiner.transform;
             Blocks.Add(obj);
-            LastIndex = i;
+            LastIndex = i + 1;
         }
         MoveStage.Instance.Speed = LD.Speed;
         MoveStage.Instance.maxSpeed = LD.MaxSpeed;
@@ -241,7 +241,7 @@ public class StageSpawner : MonoBehaviour
         // Pooled blocks may have been destroyed, so they are cleared before the lookup.
         PreSpawn.RemoveAll(m => m == null);
         GameObject gameObj = PreSpawn.Find(m => m.name == LD.BlockPreFabs[LastIndex].name);
-        // A pool copy that was already taken or destroyed is replaced by a fresh instance.
+        // A pool copy that was destroyed is replaced by a fresh instance.
         if (gameObj == null)
         {
             gameObj = Instantiate(LD.BlockPreFabs[LastIndex]);            

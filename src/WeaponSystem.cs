@@ -199,7 +199,7 @@ public class WeaponSystem : MonoBehaviour {
 			}
 		}
 
-		foreach(GameObject obj in Wepon.DeactiveObject)
+		foreach(GameObject obj in Wepon.DisableObjects)
 		{
 			if(obj)
 			{

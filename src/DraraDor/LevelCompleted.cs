@@ -200,7 +200,7 @@ namespace DraraDor {
 			if ( success == false ) {
 				SetFailed();
 				if(null!=QualatraLevelLogs.instance){
-					QualatraLevelLogs.instance.makeLog(currentLevel,currentGroup,true);
+					QualatraLevelLogs.instance.makeLog(currentLevel,currentGroup,false);
 				}
 				// LastLevelPlayed 5 tells NavigationButtons the level failed, so restart reloads
 				// the same level.
