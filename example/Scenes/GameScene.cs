@@ -11,7 +11,7 @@ namespace Example {
         const float W = 2.8f, T = 0.4f, S = 5.6f, L = 20f, M = 2.3f;
 
         /// <summary>Blocks and pickups (assets) shared by the levels and the endless tiers.</summary>
-        class Kit {
+        class Assets {
             public GameObject coin, gem, speed, slow, shield, gun, flame, start, end;
             public GameObject coins, gems, hole, speedB, slowB, shieldB, gunB, flameB, arrows, monsters, tLane, tJump, tFire;
         }
@@ -22,44 +22,44 @@ namespace Example {
         public static void BuildEndless() { Scene(false); }
 
         static void Scene(bool levelBase) {
-            Kit k = MakeKit();
-            GameObject events = Example.Build.Obj("Game Events");
+            Assets k = MakeAssets();
+            GameObject events = Obj("Game Events");
             events.AddComponent<EventDelegateS>();
             events.AddComponent<DataCenter>();
             // Start order follows creation: these two are read in other scripts' Start.
-            Example.Build.Obj("PreviosSpawnItems").AddComponent<PreviosSpawnItems>();
-            GameObject stateGo = Example.Build.Obj("CharacterState");
+            Obj("PreviosSpawnItems").AddComponent<PreviosSpawnItems>();
+            GameObject stateGo = Obj("CharacterState");
 
             // cameras: Camera1 is the main one; all four roll with the player on a wall change
-            GameObject cams = Example.Build.Obj("Cameras");
+            GameObject cams = Obj("Cameras");
             GameObject cam1 = Cam("Main Camera", cams, new Vector3(0, 0, -3), 0, "MainCamera");
             cam1.AddComponent<AudioListener>();
             GameObject cam2 = Cam("Background Camera", cams, new Vector3(0, 0, -3), -2, null);
             GameObject cam3 = Cam("Effects Camera", cams, new Vector3(0, 0, -3), 1, null);
             GameObject cam4 = Cam("Items Camera", cams, new Vector3(0, 0, -3), 2, null);
-            GameObject sun = Example.Build.Obj("Directional Light", null, new Vector3(0, 5, -5));
+            GameObject sun = Obj("Directional Light", null, new Vector3(0, 5, -5));
             sun.AddComponent<Light>().intensity = 1f;
 
             // the player
-            GameObject player = Example.Build.Obj("Player", null, new Vector3(0, -1.8f, 2.3f), "Player");
+            GameObject player = Obj("Player", null, new Vector3(0, -1.8f, 2.3f), "Player");
             player.AddComponent<BoxCollider>().size = Vector3.one * 0.6f;
             player.AddComponent<Rigidbody>().useGravity = true;
             player.AddComponent<AudioSource>();
             CharacterController cc = player.AddComponent<CharacterController>();
-            GameObject model = Example.Build.Obj("Model", player);
+            GameObject model = Obj("Model", player);
             Animator anim = model.AddComponent<Animator>();
             model.AddComponent<AnimationEvents>().ActionType = enumActionType.On_Leavel_Complete_Animation;
-            GameObject sword = Example.Build.Obj("Sword", model), gunM = Example.Build.Obj("Gun", model), flameM = Example.Build.Obj("Flame Thrower", model);
-            GameObject swordTrail = Fx("Sword Trail", model, true), flameFx = Fx("Flame", flameM, true), gunLight = Example.Build.Obj("Gun Light", gunM);
+            GameObject sword = Obj("Sword", model), gunM = Obj("Gun", model), flameM = Obj("Flame Thrower", model);
+            GameObject swordTrail = Fx("Sword Trail", model, true), flameFx = Fx("Flame", flameM, true), gunLight = Obj("Gun Light", gunM);
             GameObject drag = Fx("Drag Ball", player, false);
-            GameObject shadow = Example.Build.Obj("Shadow", player);
+            GameObject shadow = Obj("Shadow", player);
             shadow.AddComponent<CharacterShadow>();
             Cam("Shadow Camera", shadow, new Vector3(0, 3, 0), -3, null).AddComponent<CharacterShadowHelper>();
             GameObject shieldFx = Fx("Shield Particle", player, false);
             shieldFx.SetActive(false);
-            GameObject firePoint = Example.Build.Obj("FirePoint", player, new Vector3(0, 0, 0.5f));
+            GameObject firePoint = Obj("FirePoint", player, new Vector3(0, 0, 0.5f));
             firePoint.AddComponent<FirePoint>();
-            Example.Build.Set(cc, "dragDall", drag); Example.Build.Set(cc, "mainObject", model); Example.Build.Set(cc, "Shadow", shadow);
+            cc.dragDall = drag; cc.mainObject = model; cc.Shadow = shadow;
             cc.FallinHole = Clip("Fall In Hole"); cc.DieSound = Clip("Die"); cc.RotationSound = Clip("Rotation");
             cc.mainCam = cam1; cc.Camera1 = cam1; cc.Camera2 = cam2; cc.Camera3 = cam3; cc.Camera4 = cam4;
             cc.CameraList = new List<GameObject> { sun };
@@ -76,13 +76,13 @@ namespace Example {
                 Speed(enumSpeedType.normal, 0, 0), Speed(enumSpeedType.Fast, 50, 3), Speed(enumSpeedType.VeryFast, 100, 2),
                 Speed(enumSpeedType.Undestructable, 50, 5), Speed(enumSpeedType.Slow, 40, 3) };
 
-            GameObject inputs = Example.Build.Obj("InPuts");
+            GameObject inputs = Obj("InPuts");
             inputs.AddComponent<InPuts>();
             inputs.AddComponent<CalculateAngle>();
-            Example.Build.Obj("MoveStage").AddComponent<MoveStage>();
+            Obj("MoveStage").AddComponent<MoveStage>();
 
             // weapons: the sword is the default, gun and flame thrower have ammunition
-            WeaponSystem ws = Example.Build.Obj("WeaponSystem").AddComponent<WeaponSystem>();
+            WeaponSystem ws = Obj("WeaponSystem").AddComponent<WeaponSystem>();
             ws.bulletSpawnPoint = firePoint;
             ws.Wepons = new List<clsWeaponSystem> {
                 Weapon(enumWeaponType.Sword, 0, sword, new[] { gunM, flameM }, 0, null, null, swordTrail, "Sword Swing"),
@@ -93,30 +93,30 @@ namespace Example {
             ws.Wepons[2].DisableObjects.Add(gunLight);
 
             // effects pool: the first source plays music, the rest play effects
-            GameObject am = Example.Build.Obj("AudioManager");
-            foreach (string n in new[] { "Music", "Fx 1", "Fx 2", "Fx 3" }) Example.Build.Obj(n, am).AddComponent<AudioSource>();
+            GameObject am = Obj("AudioManager");
+            foreach (string n in new[] { "Music", "Fx 1", "Fx 2", "Fx 3" }) Obj(n, am).AddComponent<AudioSource>();
             am.AddComponent<AudioManager>();
 
             // HUD (NGUI), instruction overlays, countdown and the pause/resume/restart buttons
-            GameObject ui = Example.Build.Obj("UI Root");
+            GameObject ui = Obj("UI Root");
             Cam("UI Camera", ui, Vector3.zero, 5, null);
-            GUIEvents hud = Example.Build.Obj("HUD", ui).AddComponent<GUIEvents>();
+            GUIEvents hud = Obj("HUD", ui).AddComponent<GUIEvents>();
             hud.LableCoin = Label("Coins", ui, "0"); hud.Meters = Label("Meters", ui, "0");
             hud.WpCount = Label("Weapon Count", ui, "0"); hud.WpCount.gameObject.SetActive(false);
             hud.Level = Label("Level", ui, "");
-            hud.ProgressBar = Example.Build.Obj("Progress Bar", ui).AddComponent<UIProgressBar>();
+            hud.ProgressBar = Obj("Progress Bar", ui).AddComponent<UIProgressBar>();
             hud.Sprickle = Fx("Sparkle", ui, true);
             hud.Gun = Icon("Gun Icon", ui); hud.FireThrow = Icon("Flame Icon", ui);
             hud.G1 = Icon("Gem 1", ui); hud.G2 = Icon("Gem 2", ui); hud.G3 = Icon("Gem 3", ui);
-            GameObject ready = Example.Build.Obj("ReadyGO", ui);
+            GameObject ready = Obj("ReadyGO", ui);
             ready.AddComponent<UILabel>();
             ready.AddComponent<ReadyGO>();
-            GameObject pause = Example.Build.Obj("Pause", ui), resume = Example.Build.Obj("Resume", ui), restart = Example.Build.Obj("Restart", ui);
+            GameObject pause = Obj("Pause", ui), resume = Obj("Resume", ui), restart = Obj("Restart", ui);
             Button(pause, ButtonClickEvent.enuClickType.pause, pause, resume);
             Button(resume, ButtonClickEvent.enuClickType.reusme, pause, resume);
             Button(restart, ButtonClickEvent.enuClickType.restart, pause, resume);
             resume.SetActive(false);
-            ReferenceObject refs = Example.Build.Obj("ReferenceObject").AddComponent<ReferenceObject>();
+            ReferenceObject refs = Obj("ReferenceObject").AddComponent<ReferenceObject>();
             refs._refObjets.Add(new refObjects { RefName = "Win", Obj = LevelCompletedPrefab() });
             foreach (string[] o in new[] { new[] { "Lane", "Swipe left or right to change lane" }, new[] { "Jump", "Swipe up to jump, twice for a double jump" },
                                            new[] { "Fire", "Tap to fire" } }) {
@@ -127,31 +127,32 @@ namespace Example {
             refs.Items = new List<GameObject> { k.coin, k.gem };
             refs.SpacalItems = new List<GameObject> { k.speed, k.slow, k.shield, k.gun, k.flame };
 
-            // auto-run of group 1 level 1: the lane moves the first overlay explains, then input is the player's
-            AutoRun ar = Example.Build.Obj("AutoRun").AddComponent<AutoRun>();
-            ar.autorun = new List<AutoRunAction> { Act(enumInputAction.left, 1.2f), Act(enumInputAction.rihgt, 0.8f) };
+            // auto-run of group 1 level 1: left and back in the first second, then input is the player's (AutoRun
+            // hands input back in the step that sets its last action, so the list ends with a pause)
+            AutoRun ar = Obj("AutoRun").AddComponent<AutoRun>();
+            ar.autorun = new List<AutoRunAction> { Act(enumInputAction.left, 0.4f), Act(enumInputAction.rihgt, 0.5f), Act(enumInputAction.none, 0.3f) };
 
             // scenery
-            GameObject bg = Example.Build.Obj("Background", null, new Vector3(0, 0, 80));
+            GameObject bg = Obj("Background", null, new Vector3(0, 0, 80));
             bg.transform.localScale = new Vector3(12, 1, 12);
             bg.AddComponent<MeshRenderer>();
             resizeBackground rb = bg.AddComponent<resizeBackground>();
             rb.calcWidth = 600;   // laid out for a 3:4 screen: narrower phones shrink x and z
             bg.AddComponent<ZRotation>();
-            RandomBending bend = Example.Build.Obj("Bending").AddComponent<RandomBending>();
+            RandomBending bend = Obj("Bending").AddComponent<RandomBending>();
             bend.BendMeterial = Mat("Bend");
             bend.BendMeterial.SetVector("_QOffset", new Vector4(0, 0, 0, 1));
-            Example.Build.Obj("Debug").AddComponent<DebugScript>();
+            Obj("Debug").AddComponent<DebugScript>();
 
             // the track
-            GameObject coantiner = Example.Build.Obj("Coantiner");
-            StageSpawner sp = Example.Build.Obj("StageSpawner").AddComponent<StageSpawner>();
+            GameObject coantiner = Obj("Coantiner");
+            StageSpawner sp = Obj("StageSpawner").AddComponent<StageSpawner>();
             sp.Coantiner = coantiner;
             sp.Depth = 5;
             sp.isLevelBase = levelBase;
             if (levelBase) {
                 sp._LevelDifficulty = Levels(k);
-                GameObject le = Example.Build.Obj("Level Editor");
+                GameObject le = Obj("Level Editor");
                 le.AddComponent<LevelEditorHelper>();
                 le.AddComponent<LevelEditor>();
             } else {
@@ -165,7 +166,7 @@ namespace Example {
         }
 
         /// <summary>Group 1 level 1 is the 3-block tutorial; level 2 has no holes; all but level 1 are longer than Depth.</summary>
-        static List<LevelDefuclity> Levels(Kit k) {
+        static List<LevelDefuclity> Levels(Assets k) {
             List<LevelDefuclity> r = new List<LevelDefuclity>();
             GameObject[] mix = { k.coins, k.hole, k.gems, k.speedB, k.gunB, k.arrows, k.gems, k.coins, k.flameB, k.hole, k.monsters, k.slowB, k.gems, k.shieldB };
             for (int n = 1; n <= 30; n++) {
@@ -185,12 +186,12 @@ namespace Example {
             return r;
         }
 
-        static LevelDefuclity Tier(int points, float speed, Kit k, params GameObject[] blocks) {
+        static LevelDefuclity Tier(int points, float speed, Assets k, params GameObject[] blocks) {
             return new LevelDefuclity { Points = points, Speed = speed, MaxSpeed = speed + 4, StartingBlock = k.start, EndBlock = k.end, BlockPreFabs = new List<GameObject>(blocks) };
         }
 
-        static Kit MakeKit() {
-            Kit k = new Kit();
+        static Assets MakeAssets() {
+            Assets k = new Assets();
             k.coin = Pickup("Coin", "Item", true);
             Set(k.coin.AddComponent<Items>(), enumItemType.Coin, 10, "Coin");
             k.coin.AddComponent<RotateCoin>();
@@ -208,15 +209,15 @@ namespace Example {
             k.flame = WeaponPickup("Flame Pickup", enumWeaponType.FlameThrow);
 
             k.start = Block("Start Block", false, false);
-            Example.Build.Obj("Spawn Point", k.start, new Vector3(0, -M, 0)).AddComponent<SpawnPoints>();
+            Obj("Spawn Point", k.start, new Vector3(0, -M, 0)).AddComponent<SpawnPoints>();
             k.end = Block("End Block", false, false);
             Trigger("Win", k.end, new Vector3(0, 0, -8), new Vector3(S - 0.8f, S - 0.8f, 1), "Win");
-            GameObject portal = Example.Build.Obj("Portal", k.end);
+            GameObject portal = Obj("Portal", k.end);
             Trigger("Teleporter", portal, Vector3.zero, Vector3.one * 1.2f, "Teleporter");
-            GameObject vortex = Example.Build.Obj("Vortex", portal);
+            GameObject vortex = Obj("Vortex", portal);
             vortex.AddComponent<AudioSource>();
             vortex.AddComponent<VortexSound>().clip = Clip("Vortex");
-            GameObject pl = Example.Build.Obj("Portal Light", portal, new Vector3(0, 0, 2));
+            GameObject pl = Obj("Portal Light", portal, new Vector3(0, 0, 2));
             pl.AddComponent<Light>().intensity = 2f;
             pl.AddComponent<flickering>();
 
@@ -233,37 +234,37 @@ namespace Example {
             k.gunB = Block("Gun Block", true, false, Layout(1, Row(k.gun, 0, -M, -6), Row(k.coin, 0, -M, 3, 6)));
             k.flameB = Block("Flame Block", true, false, Layout(1, Row(k.flame, 0, -M, -6), Row(k.coin, 0, -M, 3, 6)));
             k.arrows = Block("Arrows Block", true, false, Layout(1, Row(k.coin, -M, 0, -6, -3, 0, 3, 6)));
-            GameObject arrows = Example.Build.Obj("Arrows", k.arrows, new Vector3(0, -2, -4));
+            GameObject arrows = Obj("Arrows", k.arrows, new Vector3(0, -2, -4));
             AddLeftAndRightScript lr = arrows.AddComponent<AddLeftAndRightScript>();
             lr.Direction = enumCurrentLanding.Bottom;
-            lr._Left = lr.LeftArrow = Example.Build.Obj("Left Arrow", arrows, new Vector3(-1.5f, 0, 0));
-            lr._Right = lr.RightArrow = Example.Build.Obj("Right Arrow", arrows, new Vector3(1.5f, 0, 0));
+            lr._Left = lr.LeftArrow = Obj("Left Arrow", arrows, new Vector3(-1.5f, 0, 0));
+            lr._Right = lr.RightArrow = Obj("Right Arrow", arrows, new Vector3(1.5f, 0, 0));
             lr._Left.AddComponent<ArrowActivator>();
             lr._Right.AddComponent<ArrowActivator>();
             k.monsters = Block("Monsters Block", true, false, Layout(1, Row(k.coin, 0, -M, -6, 6)));
-            MonsterBlast mb = Example.Build.Obj("Monsters", k.monsters, new Vector3(0, 0, 6)).AddComponent<MonsterBlast>();
+            MonsterBlast mb = Obj("Monsters", k.monsters, new Vector3(0, 0, 6)).AddComponent<MonsterBlast>();
             GameObject debris = Fx("Debris", null, true);
             for (int i = 1; i <= 3; i++) {
-                GameObject mon = Example.Build.Obj("Monster " + i, mb.gameObject, new Vector3(i - 2, 0, 0));
+                GameObject mon = Obj("Monster " + i, mb.gameObject, new Vector3(i - 2, 0, 0));
                 mon.AddComponent<MeshRenderer>();
                 mon.AddComponent<KCBasicMeshExploder>();
                 mon.AddComponent<SpawnAtDestroyer>().G = debris;
                 mon.SetActive(false);
                 mb.monsters.Add(mon);
             }
-            GameObject zombie = Example.Build.Obj("Zombie", k.monsters, new Vector3(-2, -M, 0));
+            GameObject zombie = Obj("Zombie", k.monsters, new Vector3(-2, -M, 0));
             zombie.AddComponent<Animator>();
             zombie.AddComponent<Standup>().distance = 6f;
             for (int i = 0; i < 2; i++) {
-                GameObject box = Example.Build.Obj("Box " + i, k.monsters, new Vector3(2 - 4 * i, 2, -3));
+                GameObject box = Obj("Box " + i, k.monsters, new Vector3(2 - 4 * i, 2, -3));
                 box.AddComponent<RandomBoxRotation>();
                 box.AddComponent<InternealRoation>();
             }
 
-            k.tLane = Block("Tutorial Lane Block", true, false, Layout(1, Row(k.coin, -2, -M, 0, 3), Row(k.coin, 0, -M, 6, 9)));
-            Instruction(k.tLane, "Lane", -6);
+            k.tLane = Block("Tutorial Lane Block", true, false, Layout(1, Row(k.coin, 0, -M, -8, -5, -2, 1, 4)));
+            Instruction(k.tLane, "Lane", 9);
             k.tJump = Block("Tutorial Jump Block", true, true, Layout(1, Row(k.coin, 0, -1f, -1, 1)));
-            Instruction(k.tJump, "Jump", -9);
+            Instruction(k.tJump, "Jump", -6);
             k.tFire = Block("Tutorial Fire Block", true, false, Layout(1, Row(k.gun, 0, -M, -8), Row(k.gem, 0, -M, 2, 5, 8)));
             Instruction(k.tFire, "Fire", -4);
             return k;
@@ -287,7 +288,7 @@ namespace Example {
         }
 
         static GameObject Wall(string name, GameObject parent, Vector3 pos, Vector3 size, enumCurrentLanding side) {
-            GameObject w = Example.Build.Obj(name, parent, pos, "Block");
+            GameObject w = Obj(name, parent, pos, "Block");
             w.AddComponent<BoxCollider>().size = size;
             w.AddComponent<MeshRenderer>();
             w.AddComponent<BlockCordinate>().cordinate = side;
@@ -295,7 +296,7 @@ namespace Example {
         }
 
         static GameObject Trigger(string name, GameObject parent, Vector3 pos, Vector3 size, string tag) {
-            GameObject g = Example.Build.Obj(name, parent, pos, tag);
+            GameObject g = Obj(name, parent, pos, tag);
             BoxCollider c = g.AddComponent<BoxCollider>();
             c.size = size;
             c.isTrigger = true;
@@ -307,7 +308,7 @@ namespace Example {
         }
 
         static void Spawner(GameObject block, GameObject item, Vector3 pos) {
-            DistanceSpawner d = Example.Build.Obj("Distance Spawner", block, pos).AddComponent<DistanceSpawner>();
+            DistanceSpawner d = Obj("Distance Spawner", block, pos).AddComponent<DistanceSpawner>();
             d.Item = item;
             d.Distance = 10f;
         }
@@ -377,7 +378,7 @@ namespace Example {
 
         /// <summary>A particle effect (a prefab when parent is null); timed ones hide themselves after 0.6 s.</summary>
         static GameObject Fx(string name, GameObject parent, bool timed) {
-            GameObject g = parent == null ? Host.CreatePrefab(name) : Example.Build.Obj(name, parent);
+            GameObject g = parent == null ? Host.CreatePrefab(name) : Obj(name, parent);
             g.AddComponent<ParticleSystem>();
             if (timed) {
                 g.AddComponent<StopTrail>();
@@ -401,22 +402,26 @@ namespace Example {
         }
 
         static UILabel Label(string name, GameObject parent, string text) {
-            UILabel l = Example.Build.Obj(name, parent).AddComponent<UILabel>();
+            UILabel l = Obj(name, parent).AddComponent<UILabel>();
             l.text = text;
             return l;
         }
 
         static GameObject Icon(string name, GameObject parent) {
-            GameObject g = Example.Build.Obj(name, parent);
+            GameObject g = Obj(name, parent);
             g.AddComponent<MeshRenderer>();
             g.SetActive(false);
             return g;
         }
 
         static GameObject Cam(string name, GameObject parent, Vector3 pos, float depth, string tag) {
-            GameObject g = Example.Build.Obj(name, parent, pos, tag);
+            GameObject g = Obj(name, parent, pos, tag);
             g.AddComponent<Camera>().depth = depth;
             return g;
+        }
+
+        static GameObject Obj(string name, GameObject parent = null, Vector3 pos = default(Vector3), string tag = null) {
+            return Example.Build.Obj(name, parent, pos, tag);
         }
 
         static AudioClip Clip(string name) { return AudioClip.Create(name, 44100, 1, 44100, false); }
@@ -434,15 +439,17 @@ namespace Example {
             LevelCompleted lc = root.AddComponent<LevelCompleted>();
             root.AddComponent<AudioSource>();
             AudioController ac = root.AddComponent<AudioController>();
-            foreach (string[] c in new[] { new[] { "", "Level Complete", "0" }, new[] { "Game Over", "Game Over", "0" }, new[] { "Star 1", "Star 1", "0.5" },
-                                           new[] { "Star 2", "Star 2", "0.8" }, new[] { "Star 3", "Star 3", "1.1" }, new[] { "New Record", "New Record", "1.6" } })
-                ac.audioController.Add(new AudioController.AudioSetting { key = c[0], audioClip = Clip(c[1]), playAfterSeconds = float.Parse(c[2], System.Globalization.CultureInfo.InvariantCulture) });
-            GameObject cam = Example.Build.Obj("Camera", root, new Vector3(0, 0, -10));
+            // the empty key plays on a win only, "Game Over" on a loss only; the others by stars and record
+            string[] keys = { "", "Game Over", "Star 1", "Star 2", "Star 3", "New Record" };
+            float[] after = { 0, 0, 0.5f, 0.8f, 1.1f, 1.6f };
+            for (int i = 0; i < keys.Length; i++)
+                ac.audioController.Add(new AudioController.AudioSetting { key = keys[i], audioClip = Clip(i == 0 ? "Level Complete" : keys[i]), playAfterSeconds = after[i] });
+            GameObject cam = Obj("Camera", root, new Vector3(0, 0, -10));
             lc.cam = cam.AddComponent<Camera>();
             lc.cam.depth = 10;
             lc.cam.orthographic = true;
             lc.cam.orthographicSize = 5;
-            Example.Build.Obj("TextTool", root).AddComponent<QualatraTools.TextTool>();
+            Obj("TextTool", root).AddComponent<QualatraTools.TextTool>();
             lc.backgroundRenderer = Quad("Background", root, new Vector3(0, 0, 1), new Vector3(6, 10, 1));
             lc.topCharacterRenderer = Quad("Top Character", root, new Vector3(0, 3, 0), new Vector3(2, 2, 1));
             lc.failedTexture = Tex("Failed Background");
@@ -452,10 +459,10 @@ namespace Example {
             lc.star_3 = Quad("Star 3", root, new Vector3(1.5f, 1.5f, 0), Vector3.one).gameObject;
             lc.newRecord = Quad("New Record", root, new Vector3(0, 0.6f, 0), new Vector3(3, 0.6f, 1)).gameObject;
             // the text tool draws the score at these points through the main camera, 3 units in front of it
-            lc.scoreTitle = Example.Build.Obj("Score Title", root, new Vector3(-0.5f, -0.3f, 0)).transform;
-            lc.scoreTitleShadow = Example.Build.Obj("Score Title Shadow", root, new Vector3(-0.48f, -0.32f, 0)).transform;
-            lc.scoreText = Example.Build.Obj("Score Text", root, new Vector3(0.5f, -0.3f, 0)).transform;
-            lc.scoreTextShadow = Example.Build.Obj("Score Text Shadow", root, new Vector3(0.52f, -0.32f, 0)).transform;
+            lc.scoreTitle = Obj("Score Title", root, new Vector3(-0.5f, -0.3f, 0)).transform;
+            lc.scoreTitleShadow = Obj("Score Title Shadow", root, new Vector3(-0.48f, -0.32f, 0)).transform;
+            lc.scoreText = Obj("Score Text", root, new Vector3(0.5f, -0.3f, 0)).transform;
+            lc.scoreTextShadow = Obj("Score Text Shadow", root, new Vector3(0.52f, -0.32f, 0)).transform;
             lc.restartButton = NavButton("Restart", root, -1.8f, false, true, false);
             lc.nextButton = NavButton("Next", root, 0, true, false, false);
             lc.menuButton = NavButton("Menu", root, 1.8f, false, false, true);
@@ -466,7 +473,7 @@ namespace Example {
         }
 
         static Renderer Quad(string name, GameObject parent, Vector3 pos, Vector3 scale) {
-            GameObject g = Example.Build.Obj(name, parent, pos);
+            GameObject g = Obj(name, parent, pos);
             g.transform.localScale = scale;
             return g.AddComponent<MeshRenderer>();
         }
