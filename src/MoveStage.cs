@@ -69,9 +69,9 @@ public class MoveStage : MonoBehaviour {
 		float tempSpeed = Speed;
 
 		// Base speed rises linearly with progress toward maxSpeed, e.g. Speed 10, maxSpeed 20 at
-		// half distance gives 15.
+		// half distance gives 15. Endless mode has no total distance and keeps its base speed.
 		float offSet = maxSpeed - Speed;
-		float currentPercent = Instance.totalMetersTraveld/Instance.TotalMeterCanBeTraveled*100f;
+		float currentPercent = Instance.TotalMeterCanBeTraveled > 0 ? Instance.totalMetersTraveld/Instance.TotalMeterCanBeTraveled*100f : 0f;
 		tempSpeed = tempSpeed + offSet*currentPercent/100;
 
 		if(CS.currentSpeedType != enumSpeedType.normal)
