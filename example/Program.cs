@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -13,18 +12,6 @@ namespace Example {
     /// <summary>The host's part: build settings, scene load, frame loop and input from a script on stdin.</summary>
     public static class Program {
         static readonly List<KeyCode> keysUp = new List<KeyCode>();
-        static int requests;   // HTTP requests in flight (WWW): a frame waits for them, so answers come within a frame
-        static bool watching;
-
-        sealed class Watch : IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object>> {
-            public void OnNext(DiagnosticListener l) { if (l.Name == "HttpHandlerDiagnosticListener") l.Subscribe(this); }
-            public void OnNext(KeyValuePair<string, object> e) {
-                if (e.Key.EndsWith("HttpRequestOut.Start")) Interlocked.Increment(ref requests);
-                else if (e.Key.EndsWith("HttpRequestOut.Stop")) Interlocked.Decrement(ref requests);
-            }
-            public void OnCompleted() { }
-            public void OnError(Exception e) { }
-        }
 
         public static int Main(string[] args) {
             Setup();
@@ -37,7 +24,6 @@ namespace Example {
 
         /// <summary>Unity's part before the first scene: a fresh engine, the build settings, the servers.</summary>
         public static void Setup() {
-            if (!watching) { watching = true; DiagnosticListener.AllListeners.Subscribe(new Watch()); }
             Host.Reset();
             keysUp.Clear();
             Scenes.Register();
@@ -81,18 +67,11 @@ namespace Example {
         }
 
         static void Frame() {
-            for (int ms = 0; Busy() && ms < 5000; ms++) Thread.Sleep(1);
+            // A frame waits for the HTTP requests in flight, so answers come within a frame and runs repeat.
+            for (int ms = 0; Host.RequestsInFlight > 0 && ms < 5000; ms++) Thread.Sleep(1);
             Host.Frame();
             foreach (KeyCode k in keysUp) Host.KeyUp(k);
             keysUp.Clear();
-        }
-
-        /// <summary>Background work running: a request in flight, or pool threads starting or finishing one.</summary>
-        static bool Busy() {
-            int free, max, io;
-            ThreadPool.GetAvailableThreads(out free, out io);
-            ThreadPool.GetMaxThreads(out max, out io);
-            return requests > 0 || ThreadPool.PendingWorkItemCount > 0 || free < max;
         }
 
         /// <summary>Words split at spaces; "double quotes" keep spaces ("" is the empty word).</summary>

@@ -69,6 +69,8 @@ namespace UnityEngine {
             foreach (var g in SceneRoots) if (g) g.BroadcastMessage(method, arg, SendMessageOptions.DontRequireReceiver);
         }
         public static void NextFrame(Action a) { s_Next.Add(a); }
+        /// <summary>WWW requests not answered yet.</summary>
+        public static int RequestsInFlight => WWW.s_InFlight;
 
         public static void Frames(int n) { for (int i = 0; i < n; i++) Frame(); }
         public static void Frame() {

@@ -31,6 +31,7 @@ namespace UnityEngine {
         readonly Task task;
         byte[] result;
         string failure;
+        internal static int s_InFlight;
 
         public string url { get; private set; }
         public WWW(string url) : this(url, null, null) { }
@@ -40,6 +41,7 @@ namespace UnityEngine {
         public WWW(string url, byte[] postData, Dictionary<string, string> headers) {
             this.url = url;
             string target = Target(url);
+            Interlocked.Increment(ref s_InFlight);
             task = Task.Run(async () => {
                 try {
                     var req = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, target);
@@ -55,6 +57,7 @@ namespace UnityEngine {
                     failure = cancel.IsCancellationRequested ? "Aborted" : e is OperationCanceledException ? "Request timeout" : e.Message;
                 }
             });
+            task.ContinueWith(t => Interlocked.Decrement(ref s_InFlight), TaskContinuationOptions.ExecuteSynchronously);
         }
 
         // With WWW_SERVER set, scheme, host and port are replaced by it; path and query are kept.
