@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using Example;
 using UnityEngine;
 using Xunit;
 
@@ -29,8 +30,6 @@ namespace Tests {
             try { p.Do("send QualatraVideoAds QualatraShowVideoAdInstant @AdCallback;frames 10"); } finally { StandInServer.Networks = saved; }
             return cb.seen.Last();
         }
-
-        static AudioClip Clip(string name) { return AudioClip.Create(name, 44100, 1, 44100, false); }
 
         [Fact]
         public void AdWaterfall_NoFillAnswersFalse_TestInterstitialAnswersTrue() {
@@ -134,7 +133,7 @@ namespace Tests {
         [Fact]
         public void AudioManager_DropsRepeatsWithinTheWindowAndEffectsWhenThePoolIsBusy() {
             Play p = new Play("Game").Do("frames 2");
-            clsAudio whoosh = new clsAudio { Clip = Clip("Whoosh") };
+            clsAudio whoosh = new clsAudio { Clip = Kit.Clip("Whoosh") };
             AudioManager.PlaySoundFx(whoosh);
             AudioManager.PlaySoundFx(whoosh);
             p.Do("frames 3");
@@ -142,7 +141,7 @@ namespace Tests {
             p.Do("frames 4");
             AudioManager.PlaySoundFx(whoosh);
             AudioManager.PlaySoundFx(whoosh);
-            foreach (string n in new[] { "A", "B" }) AudioManager.PlaySoundFx(new clsAudio { Clip = Clip(n) });
+            foreach (string n in new[] { "A", "B" }) AudioManager.PlaySoundFx(new clsAudio { Clip = Kit.Clip(n) });
             p.Do("frames 2");
             Assert.Equal(2, p.Count("sound: Whoosh"));
             Assert.True(p.Saw("sound: A") && !p.Saw("sound: B"));

@@ -60,7 +60,7 @@ namespace Example {
             GameObject firePoint = Obj("FirePoint", player, new Vector3(0, 0, 0.5f));
             firePoint.AddComponent<FirePoint>();
             cc.dragDall = drag; cc.mainObject = model; cc.Shadow = shadow;
-            cc.FallinHole = Clip("Fall In Hole"); cc.DieSound = Clip("Die"); cc.RotationSound = Clip("Rotation");
+            cc.FallinHole = Kit.Clip("Fall In Hole"); cc.DieSound = Kit.Clip("Die"); cc.RotationSound = Kit.Clip("Rotation");
             cc.mainCam = cam1; cc.Camera1 = cam1; cc.Camera2 = cam2; cc.Camera3 = cam3; cc.Camera4 = cam4;
             cc.CameraList = new List<GameObject> { sun };
             cc.jumpPower2 = 6f;
@@ -201,7 +201,7 @@ namespace Example {
             Set(k.gem.AddComponent<Items>(), enumItemType.Damon, 50, "Gem");
             k.gem.AddComponent<RotateCoin>().delay = 0.2f;
             GameObject trail = Fx("Speed Trail", null, true);
-            trail.AddComponent<PlayAudio>().audioClip.Clip = Clip("Whoosh");
+            trail.AddComponent<PlayAudio>().audioClip.Clip = Kit.Clip("Whoosh");
             k.speed = SpeedPickup("Speed Up", enumSpeedType.Fast, trail);
             k.slow = SpeedPickup("Slow Down", enumSpeedType.Slow, null);
             k.shield = SpeedPickup("Shield", enumSpeedType.Undestructable, trail);
@@ -216,7 +216,7 @@ namespace Example {
             Trigger("Teleporter", portal, Vector3.zero, Vector3.one * 1.2f, "Teleporter");
             GameObject vortex = Obj("Vortex", portal);
             vortex.AddComponent<AudioSource>();
-            vortex.AddComponent<VortexSound>().clip = Clip("Vortex");
+            vortex.AddComponent<VortexSound>().clip = Kit.Clip("Vortex");
             GameObject pl = Obj("Portal Light", portal, new Vector3(0, 0, 2));
             pl.AddComponent<Light>().intensity = 2f;
             pl.AddComponent<flickering>();
@@ -339,7 +339,7 @@ namespace Example {
         static void Set(Items it, enumItemType type, int gain, string clip) {
             it.ItemType = type;
             it.CoinsGain = gain;
-            it.Clip = Clip(clip);
+            it.Clip = Kit.Clip(clip);
         }
 
         static GameObject SpeedPickup(string name, enumSpeedType type, GameObject effect) {
@@ -347,7 +347,7 @@ namespace Example {
             SpeeCollider s = p.AddComponent<SpeeCollider>();
             s.speedType = type;
             s.effectPrefab = effect;
-            s.Clip = Clip(name);
+            s.Clip = Kit.Clip(name);
             return p;
         }
 
@@ -356,12 +356,12 @@ namespace Example {
             GameObject p = Pickup(name, null, false);
             WeaponCollider w = p.AddComponent<WeaponCollider>();
             w.weponType = type;
-            w.clip = Clip("Weapon Collect");
+            w.clip = Kit.Clip("Weapon Collect");
             return p;
         }
 
         static clsWeaponSystem Weapon(enumWeaponType type, int state, GameObject model, GameObject[] others, int count, GameObject bullet, GameObject fireFx, GameObject onFire, string sound) {
-            clsWeaponSystem w = new clsWeaponSystem { WeponType = type, State = state, bulletCount = count, bullets = bullet, FireEffect = fireFx, FireSound = Clip(sound),
+            clsWeaponSystem w = new clsWeaponSystem { WeponType = type, State = state, bulletCount = count, bullets = bullet, FireEffect = fireFx, FireSound = Kit.Clip(sound),
                 bulletSpeed = 30f, bulletTime = 1f, WeponCollectEffect = type == enumWeaponType.Sword ? null : Fx("Collect Effect", null, true) };
             w.ActivateObjects.Add(model);
             w.DeactiveObject.AddRange(others);
@@ -424,10 +424,6 @@ namespace Example {
             return Example.Build.Obj(name, parent, pos, tag);
         }
 
-        static AudioClip Clip(string name) { return AudioClip.Create(name, 44100, 1, 44100, false); }
-
-        static Texture2D Tex(string name) { return new Texture2D(4, 4) { name = name }; }
-
         static Material Mat(string name) { return new Material(Shader.Find("Diffuse")) { name = name }; }
 
         /// <summary>
@@ -443,7 +439,7 @@ namespace Example {
             string[] keys = { "", "Game Over", "Star 1", "Star 2", "Star 3", "New Record" };
             float[] after = { 0, 0, 0.5f, 0.8f, 1.1f, 1.6f };
             for (int i = 0; i < keys.Length; i++)
-                ac.audioController.Add(new AudioController.AudioSetting { key = keys[i], audioClip = Clip(i == 0 ? "Level Complete" : keys[i]), playAfterSeconds = after[i] });
+                ac.audioController.Add(new AudioController.AudioSetting { key = keys[i], audioClip = Kit.Clip(i == 0 ? "Level Complete" : keys[i]), playAfterSeconds = after[i] });
             GameObject cam = Obj("Camera", root, new Vector3(0, 0, -10));
             lc.cam = cam.AddComponent<Camera>();
             lc.cam.depth = 10;
@@ -452,8 +448,8 @@ namespace Example {
             Obj("TextTool", root).AddComponent<QualatraTools.TextTool>();
             lc.backgroundRenderer = Quad("Background", root, new Vector3(0, 0, 1), new Vector3(6, 10, 1));
             lc.topCharacterRenderer = Quad("Top Character", root, new Vector3(0, 3, 0), new Vector3(2, 2, 1));
-            lc.failedTexture = Tex("Failed Background");
-            lc.failedCharacterTexture = Tex("Failed Character");
+            lc.failedTexture = Kit.Tex("Failed Background");
+            lc.failedCharacterTexture = Kit.Tex("Failed Character");
             lc.star_1 = Quad("Star 1", root, new Vector3(-1.5f, 1.5f, 0), Vector3.one).gameObject;
             lc.star_2 = Quad("Star 2", root, new Vector3(0, 1.8f, 0), Vector3.one).gameObject;
             lc.star_3 = Quad("Star 3", root, new Vector3(1.5f, 1.5f, 0), Vector3.one).gameObject;

@@ -4,8 +4,6 @@ using System;
 namespace UnityEngine {
     public class AudioClip : Object {
         public float length;
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
-            new AudioClip { name = name, length = frequency > 0 ? (float)lengthSamples / frequency : 0f };
     }
 
     public class AudioListener : Behaviour {
