@@ -240,6 +240,16 @@ namespace Tests {
         }
 
         [Fact]
+        public void Touch_ASwipeStepsALaneAsTheMouseDoesAndATapClosesAnOverlay() {
+            Level(2).Do("touch Began 240 400;frames 1;touch Moved 200 400;frames 1;touch Moved 170 400;frames 1;touch Ended 170 400;frames 12");
+            Assert.Equal(-2f, X, 1);
+            Play p = new Play("Game").Do("frames 170");
+            GameObject overlay = GameObject.Find("UI Root/Instruction Lane");
+            p.Do("touch Began 240 400;frames 1;touch Ended 240 400;frames 20");
+            Assert.False(overlay.activeSelf);
+        }
+
+        [Fact]
         public void Slip_ASteepLeftUpSwipeJumpsWithoutFiring() {
             Play p = Level(2);
             Swipe(p, -30, 60);

@@ -57,12 +57,33 @@ namespace Tests {
         }
 
         [Fact]
+        public void AdWaterfall_TheMakersVideoActivitiesCloseAndTheNextNetworkPlays() {
+            AdCallback cb;
+            Play p = Splash(out cb);
+            Assert.True(AskAd(p, cb, "qualatra,adxinterstitial"));
+            Assert.True(AskAd(p, cb, "yume,adxinterstitial"));
+            Assert.Equal(2, p.Count("server: ad played ad_network=adx"));
+        }
+
+        [Fact]
+        public void Banner_ShownAtStartGoneWhileAVideoAdPlaysBackAfter() {
+            AdCallback cb;
+            Play p = Splash(out cb);
+            const string backdrop = "texture: banner background (0,725,480,75)";
+            Assert.Contains(backdrop, p.Gui());
+            p.Do("send QualatraVideoAds QualatraShowVideoAdInstant @AdCallback;frames 1");
+            Assert.DoesNotContain(backdrop, p.Gui());
+            p.Do("frames 10");
+            Assert.Contains(backdrop, p.Gui());
+        }
+
+        [Fact]
         public void Banner_NormalUnitErrs_TestUnitDrawsItsBackdrop() {
-            Play p = new Play("Splash").Do("frames 2");
+            Play p = new Play("Splash");
             QualatraAdxAdapter b = p.Get<QualatraAdxAdapter>("QualatraAdxAdapter");
             b.testAdx = false;   // the Inspector of a normal build
             b.adxPublisherId = "YOUR_ANDROID_ADX_AD_UNIT_ID";
-            p.Do("send QualatraAdxAdapter ShowAd;frames 2");
+            p.Do("frames 2");
             Assert.Equal("error", b.CheckAd());
             Assert.DoesNotContain(p.Gui(), l => l.StartsWith("texture: banner background"));
             p = new Play("Splash").Do("frames 2;send QualatraAdxAdapter ShowAd;frames 2");

@@ -1,4 +1,4 @@
-// Stand-in for the maker's ad parts: qualatraInterstitial (own interstitial) and QualatraAdsManager (banner switch).
+// Stand-in for the maker's ad parts: qualatraInterstitial (own interstitial) and QualatraAdsManager (banner switch over the scene's QualatraAdxAdapter).
 using UnityEngine;
 
 public class qualatraInterstitial : MonoBehaviour {
@@ -16,6 +16,15 @@ public class qualatraInterstitial : MonoBehaviour {
 public class QualatraAdsManager : MonoBehaviour {
     public bool adsActive = true;
 
-    public void deactivateAds() { adsActive = false; }
-    public void activateAds() { adsActive = true; }
+    void Start() { activateAds(); }
+
+    public void deactivateAds() { adsActive = false; Banner("RemoveAd"); }
+    public void activateAds() { adsActive = true; Banner("ShowAd"); }
+
+    // The banner adapter lives in the game's scripts, so it is reached by its object's name.
+    static void Banner(string method) {
+        GameObject adapter = GameObject.Find("QualatraAdxAdapter");
+        if (adapter != null)
+            adapter.SendMessage(method, SendMessageOptions.DontRequireReceiver);
+    }
 }

@@ -52,6 +52,10 @@ namespace UnityEngine {
                     case 'm': mousePos = new Vector3(e.pos.x, e.pos.y, 0); break;
                     case 't':
                         touchList = new[] { new Touch { fingerId = 0, phase = e.phase, position = e.pos } };
+                        // touch 0 drives mouse button 0 and its position (simulateMouseWithTouches)
+                        mousePos = new Vector3(e.pos.x, e.pos.y, 0);
+                        if (e.phase == TouchPhase.Began && !mouse[0]) mouse[0] = mouseDown[0] = true;
+                        if ((e.phase == TouchPhase.Ended || e.phase == TouchPhase.Canceled) && mouse[0]) { mouse[0] = false; mouseUp[0] = true; }
                         break;
                 }
             }
