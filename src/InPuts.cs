@@ -179,7 +179,7 @@ public class InPuts : MonoBehaviour
 			else if(Input.mousePosition.y -currentPos.y >20f)
 			{
 				
-				if(Input.mousePosition.x - currentPos.x >0)
+				if(Input.mousePosition.x - currentPos.x >=0)
 				{
 					if(angle>45f && angle<=90f)
 					{

@@ -231,6 +231,7 @@ namespace Tests {
         [InlineData(10, 100, 0, true, false)]
         [InlineData(10, -100, 0, false, false)]
         [InlineData(8, 8, 0, false, true)]
+        [InlineData(0, 70, 0, true, false)]
         public void Swipes_AreClassifiedRightLeftJumpNoneOrTap(int dx, int dy, int x, bool jumped, bool fired) {
             Play p = Level(2);
             Swipe(p, dx, dy);

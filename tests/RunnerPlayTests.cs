@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using DraraDor;
 using UnityEngine;
@@ -69,6 +70,14 @@ namespace Tests {
             Assert.True(LevelCompleted.success && LevelCompleted.instance.star_3.activeSelf);
             p.Do("frames 200");
             Assert.Contains(p.Gui(), l => l.StartsWith("label (") && l.EndsWith(": " + (GUIEvents.instance.totalPoints + 25000)));
+        }
+
+        [Fact]
+        public void Win_OnAWallDrawsTheScoreWhereAWinOnTheFloorDoes() {
+            List<string> floor = Win().Gui().Where(l => l.EndsWith(": Score:")).ToList();
+            Play p = Win("key A;frames 30;key A;frames 1200");
+            Assert.Equal(enumCurrentLanding.Left, CharacterController.instance.currentLanding);
+            Assert.Equal(floor, p.Gui().Where(l => l.EndsWith(": Score:")));
         }
 
         [Fact]

@@ -454,7 +454,7 @@ namespace Example {
             lc.star_2 = Quad("Star 2", root, new Vector3(0, 1.8f, 0), Vector3.one).gameObject;
             lc.star_3 = Quad("Star 3", root, new Vector3(1.5f, 1.5f, 0), Vector3.one).gameObject;
             lc.newRecord = Quad("New Record", root, new Vector3(0, 0.6f, 0), new Vector3(3, 0.6f, 1)).gameObject;
-            // the text tool draws the score at these points through the main camera, 3 units in front of it
+            // the text tool draws the score at these points through the end screen's camera
             lc.scoreTitle = Obj("Score Title", root, new Vector3(-0.5f, -0.3f, 0)).transform;
             lc.scoreTitleShadow = Obj("Score Title Shadow", root, new Vector3(-0.48f, -0.32f, 0)).transform;
             lc.scoreText = Obj("Score Text", root, new Vector3(0.5f, -0.3f, 0)).transform;

@@ -29,7 +29,9 @@ namespace QualatraTools {
 		}
 
 		void OnGUI() {
-			Camera cam = Camera.main;
+			// The camera of the tool's own screen (the end screen's), else the main camera.
+			Camera cam = transform.root.GetComponentInChildren<Camera>();
+			if (null == cam) { cam = Camera.main; }
 			if (null == cam) { return; }
 			for (int i = 0; i < labels.Count; i++) {
 				Vector3 p = cam.WorldToScreenPoint(new Vector3(positions[i].x, positions[i].y, 0f));
