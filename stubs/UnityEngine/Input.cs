@@ -45,21 +45,25 @@ namespace UnityEngine {
                         if (!e.down && held.Remove(e.code)) ups.Add(e.code);
                         break;
                     case 'b':
-                        if (e.code < 0 || e.code > 2 || mouse[e.code] == e.down) break;
-                        mouse[e.code] = e.down;
-                        if (e.down) mouseDown[e.code] = true; else mouseUp[e.code] = true;
+                        if (e.code >= 0 && e.code <= 2) SetButton(e.code, e.down);
                         break;
                     case 'm': mousePos = new Vector3(e.pos.x, e.pos.y, 0); break;
                     case 't':
                         touchList = new[] { new Touch { fingerId = 0, phase = e.phase, position = e.pos } };
                         // touch 0 drives mouse button 0 and its position (simulateMouseWithTouches)
                         mousePos = new Vector3(e.pos.x, e.pos.y, 0);
-                        if (e.phase == TouchPhase.Began && !mouse[0]) mouse[0] = mouseDown[0] = true;
-                        if ((e.phase == TouchPhase.Ended || e.phase == TouchPhase.Canceled) && mouse[0]) { mouse[0] = false; mouseUp[0] = true; }
+                        if (e.phase == TouchPhase.Began) SetButton(0, true);
+                        if (e.phase == TouchPhase.Ended || e.phase == TouchPhase.Canceled) SetButton(0, false);
                         break;
                 }
             }
             queue.RemoveRange(0, n);
+        }
+
+        static void SetButton(int b, bool down) {
+            if (mouse[b] == down) return;
+            mouse[b] = down;
+            if (down) mouseDown[b] = true; else mouseUp[b] = true;
         }
 
         internal static void EndFrame() {
