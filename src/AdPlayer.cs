@@ -230,11 +230,12 @@ public class AdPlayer : MonoBehaviour
 	void Start ()
 	{
 		// Store-specific AdMob unit ids override the default when the build id names that store;
-		// if both match, Samsung wins because it is checked second.
-		if (adMobPublisherIdAmazon != string.Empty && GameObject.Find ("_KC Global Variable - do not destroy").GetComponent<GlobalVariables> ().global_app_build_id.Contains ("amazon")) {
+		// if both match, Samsung wins because it is checked second. Without the global-variables
+		// object yet, the default id stays.
+		if (adMobPublisherIdAmazon != string.Empty && GameObject.Find ("_KC Global Variable - do not destroy") && GameObject.Find ("_KC Global Variable - do not destroy").GetComponent<GlobalVariables> ().global_app_build_id.Contains ("amazon")) {
 			adMobPublisherId = adMobPublisherIdAmazon;
 		}
-		if (adMobPublisherIdSamsung != string.Empty && GameObject.Find ("_KC Global Variable - do not destroy").GetComponent<GlobalVariables> ().global_app_build_id.Contains ("samsung")) {
+		if (adMobPublisherIdSamsung != string.Empty && GameObject.Find ("_KC Global Variable - do not destroy") && GameObject.Find ("_KC Global Variable - do not destroy").GetComponent<GlobalVariables> ().global_app_build_id.Contains ("samsung")) {
 			adMobPublisherId = adMobPublisherIdSamsung;
 		}
 		string barColor = "#000000";
@@ -899,8 +900,9 @@ public class AdPlayer : MonoBehaviour
 			}
 		}
 		// Reached when no network could start (or the one that ran has finished): restore
-		// indicator, banners, quit menu and audio, then tell the caller with adSeen.
-		if (!adStarted) {
+		// indicator, banners, quit menu and audio, then tell the caller with adSeen. A nested pass
+		// that already told the caller has cleared showingAd, so the caller is told once.
+		if (!adStarted && showingAd) {
 			if (debugMessages) {
 				Debug.Log ("VAD*adend************************************************ 1");
 			}
@@ -987,8 +989,8 @@ public class AdPlayer : MonoBehaviour
 		}
 		if (googleAdId != string.Empty) {
 			AndroidJavaClass UserInfos = new AndroidJavaClass ("com.kauf.marketing.UserInfos");
-			UserInfos.Call ("setGooglePlayServicesAdId", googleAdId);
-			UserInfos.Call ("setGooglePlayServicesAdLimitTracking", googleLimit);
+			UserInfos.CallStatic ("setGooglePlayServicesAdId", googleAdId);
+			UserInfos.CallStatic ("setGooglePlayServicesAdLimitTracking", googleLimit);
 		}
 	}
 
@@ -1258,7 +1260,7 @@ public class AdPlayer : MonoBehaviour
 	{
 		if (debugMessages)
 			Debug.Log ("VAD*AdColony************************* AdColonyOnVideoFinished " + success);
-		adViewed = true;
+		adViewed = success;
 		delayFrames = 0;
 		backFromPause = false;
 		// On failure, or on iOS where no pause/resume follows, the selector is re-entered directly
@@ -1307,7 +1309,7 @@ public class AdPlayer : MonoBehaviour
 		}
 		
 		if (Advertisement.isSupported) {
-			Advertisement.Initialize (ApplifierGameId, false);
+			Advertisement.Initialize (Application.platform == RuntimePlatform.IPhonePlayer ? ApplifierGameIdIOS : ApplifierGameId, false);
 		} else {
 			if (debugMessages)
 				Debug.Log ("VAD---Platform not supported for UNITYADS");

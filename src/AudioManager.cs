@@ -52,6 +52,12 @@ public  class AudioManager : MonoBehaviour
 		AudioSourceLIst.Remove (SoundAudio);
 	}
 
+	void OnDestroy ()
+	{
+		OnPlaySoundFx -= HandleOnPlaySoundFx;
+		OnPlayMusic -= HandleOnPlayMusic;
+	}
+
 	void HandleOnPlayMusic (clsAudio Fx)
 	{
 		
@@ -65,7 +71,7 @@ public  class AudioManager : MonoBehaviour
 		SoundAudio.volume = Fx.Volume;
 		SoundAudio.pitch = Fx.pitch;
 		SoundAudio.loop = true;
-		
+		SoundAudio.Play();
 
 	}
 

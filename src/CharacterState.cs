@@ -43,7 +43,7 @@ public class CharacterState : MonoBehaviour {
 			if(currentTime>0.6f)
 			{
 				isBlinkStart = true;
-				StartCoroutine(Blink());
+				StartCoroutine("Blink");
 			}
 			 
 		}
@@ -93,11 +93,12 @@ public class CharacterState : MonoBehaviour {
 
 	IEnumerator Blink()
 	{
-		while(!isChangeSpeedInPross)
+		while(isChangeSpeedInPross)
 		{
 			CharacterPartical.SetActive(false);
 			yield return new WaitForSeconds(0.05f);
 			CharacterPartical.SetActive(true);
+			yield return new WaitForSeconds(0.05f);
 		}
 		yield return null;
 	}

@@ -26,6 +26,7 @@ public class ExampleScript : MonoBehaviour {
 	private int levelsCount = 5;     	//amount of levels per group
 	private int currentLevel = 1;    	//we start at level 1
 	private int sumAllLevelsToActualGroup;//summed up all levels until the current group
+	private bool levelFinished;      	//the first collider in finishes the level
 	
 	
 	void Start() {  
@@ -58,8 +59,11 @@ public class ExampleScript : MonoBehaviour {
 	
 	void OnTriggerEnter(Collider fellDownObject) {
 		
-		// Any collider entering counts as finishing; it is destroyed after progress is saved.
-		CheckAndUnlockNextLevelInGroup(showNextLevelButton);
+		// The first collider entering finishes the level; each one is destroyed after progress is saved.
+		if (!levelFinished) {
+			levelFinished = true;
+			CheckAndUnlockNextLevelInGroup(showNextLevelButton);
+		}
 		Object.Destroy(fellDownObject.gameObject);   //remove player
 	}
 

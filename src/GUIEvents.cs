@@ -27,14 +27,17 @@ public class GUIEvents : MonoBehaviour {
 
 	void Start () 
 	{
-		// The handler is never removed here, so a destroyed instance would stay subscribed to the
-		// static event.
 		EventDelegateS.OnItemCollected += ItemColected;
 		LableCoin.text = "0";
 		Ms = MoveStage.Instance;
 		instance = this;
 		StartCoroutine(LoadProgressBar());
 		Level.text = "Level " + JalbeNor.LevelManager.GetCurrentGroup().ToString() + " . " + JalbeNor.LevelManager.GetCurrentLevelInCurrentGroup().ToString();
+	}
+
+	void OnDestroy ()
+	{
+		EventDelegateS.OnItemCollected -= ItemColected;
 	}
 
 	void ItemColected(int points)
@@ -81,10 +84,12 @@ public class GUIEvents : MonoBehaviour {
 			{
 				case enumWeaponType.Gun:
 					Gun.SetActive(true);
+					FireThrow.SetActive(false);
 					WpCount.gameObject.SetActive(true);
 					break;
 				case enumWeaponType.FlameThrow:
 					FireThrow.SetActive(true);
+					Gun.SetActive(false);
 					WpCount.gameObject.SetActive(true);
 					break;
 				case enumWeaponType.Sword:

@@ -27,7 +27,7 @@ public class Hand : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		if(Camera.current != null)
+		if(myCamera != null)
 		{
 			// Faces the sprite toward myCamera with a fixed extra rotation.
 			transform.rotation = myCamera.transform.rotation * Quaternion.Euler (90,180,0);

@@ -83,8 +83,8 @@ public class QualatraAdxAdapter : MonoBehaviour
 
         //BannerAds
         bannerView.AdLoaded += HandleAdLoaded;
-        // A failed load destroys the view and clears _bannerCreated, so the next ShowAd builds a
-        // new one.
+        // A failed load destroys the view, hides the backdrop and clears _bannerCreated, so the next
+        // ShowAd builds a new one.
         bannerView.AdFailedToLoad += HandleAdFailedToLoad;
         bannerView.AdOpened += HandleAdOpened;
         bannerView.AdClosing += HandleAdClosing;
@@ -156,6 +156,7 @@ public class QualatraAdxAdapter : MonoBehaviour
             Debug.Log("Adx banner: HandleAdFailedToLoad " + args.Message);
 
         error = true;
+        adOK = false;
         bannerView.Destroy();
         _bannerCreated = false;
     }

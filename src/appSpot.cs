@@ -352,6 +352,7 @@ public class appSpot : MonoBehaviour
 						tempImage.LoadImage(myWeb.bytesResult);
 					} else {
 						tempImage = null;
+						appSpotShow = false;
 					}
 					myWeb.destroyInstance();
 				} else {
@@ -547,7 +548,9 @@ public class appSpot : MonoBehaviour
 					IconGrowLoadON = false;
 				}
 				
-				GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(0.25f,0.25f,1));
+				if (IconPulseON) {
+					GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(0.25f,0.25f,1));
+				}
 			}
             myGuiStyle.normal.background = tempImage;
 						

@@ -280,8 +280,8 @@ namespace DraraDor {
 							index+= LevelManager.GetLevelsCountInGroup(i);
 						}
 					}
-					// Throws when index is past the end of the scene arrays.
-					Application.LoadLevel(gameSceneName[gameScenesIndexes[index]]);
+					// The arrays count from 0, so level number 18 is scene "18" at 17.
+					Application.LoadLevel(gameSceneName[gameScenesIndexes[index-1]]);
 				}
 			}
 
