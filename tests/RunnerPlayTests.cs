@@ -42,6 +42,23 @@ namespace Tests {
         }
 
         [Fact]
+        public void ShieldPickup_BlinksThroughTheLastTwoFifthsOfItsStayTimeThenGoesOff() {
+            Play p = Level(3).Do("frames 10;key A;frames 30;key A;frames 510;key D;frames 20;key D");
+            for (int i = 0; i < 120 && CharacterState.Instance.currentSpeedType != enumSpeedType.Undestructable; i++) p.Do("frames 1");
+            GameObject shield = At("Player", "Shield Particle");
+            Assert.Equal(enumSpeedType.Undestructable, CharacterState.Instance.currentSpeedType);
+            p.Do("frames 170");
+            Assert.True(shield.activeSelf);
+            p.Do("frames 20");
+            List<bool> seen = new List<bool>();
+            for (int i = 0; i < 60; i++) { p.Do("frames 1"); seen.Add(shield.activeSelf); }
+            Assert.Contains(true, seen);
+            Assert.Contains(false, seen);
+            p.Do("frames 60");
+            for (int i = 0; i < 10; i++) { p.Do("frames 1"); Assert.False(shield.activeSelf); }
+        }
+
+        [Fact]
         public void Weapons_GunPickupFiresBulletsByXAndTapCountsDownThenSword() {
             Play p = Level(2).Do("frames 460");
             Assert.Equal(enumWeaponType.Gun, WeaponSystem.instance.currentWeaponType);
@@ -108,6 +125,16 @@ namespace Tests {
             Tap(p, x, 200, 30);
             if (level == null) Assert.Equal("Level_Manager", Application.loadedLevelName);
             else Assert.Equal(level, Hud("Level"));
+        }
+
+        [Fact]
+        public void EndScreenNext_WithNumberedScenesLoadsTheSceneOfTheNextLevel() {
+            Play p = Level(2);
+            GameObject endScreen = ReferenceObject.Instance._refObjets.Find(r => r.RefName == "Win").Obj;
+            foreach (NavigationButtons n in endScreen.GetComponentsInChildren<NavigationButtons>(true)) n.countOfNumberScenes = 15;
+            p.Do("frames 1210");
+            Tap(p, 240, 200, 30);
+            Assert.True(p.Saw("error: Level '3' (-1) couldn't be loaded"));
         }
 
         [Fact]

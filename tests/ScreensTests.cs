@@ -77,10 +77,16 @@ namespace Tests {
 
         [Fact]
         public void ExampleScript_FinishGivesStarsByTimeAndNextLevel() {
-            Play p = new Play("ExampleLevel").Do("frames 60");
+            Play p = new Play("ExampleLevel");
+            GameObject second = new GameObject("Second Body");   // a second collider falls in as well
+            second.transform.position = new Vector3(1, 6, 0);
+            second.AddComponent<BoxCollider>();
+            second.AddComponent<Rigidbody>();
+            p.Do("frames 60");
             Assert.Equal(3, p.Get<ExampleScript>("Finish").starsNumber);
             Assert.True(p.Get<ExampleScript>("Finish").nextlevel.activeSelf);
             Assert.Null(GameObject.Find("Player"));
+            Assert.Null(GameObject.Find("Second Body"));
             Assert.Equal(3, LevelManager.GetStars(1, 1));
             Assert.Equal(2, LevelManager.GetLastUnlockedLevelInGroup(1));
             Assert.Equal(2, LevelManager.GetCurrentLevelInCurrentGroup());

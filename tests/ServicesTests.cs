@@ -63,6 +63,19 @@ namespace Tests {
             Assert.True(AskAd(p, cb, "qualatra,adxinterstitial"));
             Assert.True(AskAd(p, cb, "yume,adxinterstitial"));
             Assert.Equal(2, p.Count("server: ad played ad_network=adx"));
+            Assert.False(AskAd(p, cb, "qualatra"));   // closed early, nothing after it: one answer
+            Assert.Equal(3, cb.seen.Count);
+        }
+
+        [Fact]
+        public void AdPlayer_StartsItsNetworksWhenTheGlobalVariablesComeAfterItsStart() {
+            Play p = new Play("Splash");
+            GameObject global = GameObject.Find("_KC Global Variable - do not destroy");
+            global.name = "Global Variables (not yet)";
+            p.Do("frames 3");
+            global.name = "_KC Global Variable - do not destroy";
+            p.Do("frames 10");
+            Assert.True(p.Saw("ad: ADMOB_INTERSTITIAL_UNIT_ID no fill"));
         }
 
         [Fact]
@@ -86,6 +99,8 @@ namespace Tests {
             p.Do("frames 2");
             Assert.Equal("error", b.CheckAd());
             Assert.DoesNotContain(p.Gui(), l => l.StartsWith("texture: banner background"));
+            p.Do("send QualatraAdxAdapter ShowAd;send QualatraAdxAdapter ShowAd;frames 1");   // the second while the load is out
+            Assert.DoesNotContain(p.Gui(), l => l.StartsWith("texture: banner background"));
             p = new Play("Splash").Do("frames 2;send QualatraAdxAdapter ShowAd;frames 2");
             Assert.Equal("adOK", p.Get<QualatraAdxAdapter>("QualatraAdxAdapter").CheckAd());
             Assert.Contains("texture: banner background (0,725,480,75)", p.Gui());
@@ -106,6 +121,23 @@ namespace Tests {
             p = new Play("AppSpot").Do("frames 150");
             Assert.False(p.Saw("server: appspot icon"));
             Assert.Contains("button: ", p.Gui());
+        }
+
+        [Fact]
+        public void AppSpot_AnIconThatFailsToDownloadOnAReloadIsHidden() {
+            string dir = Path.Combine(Application.persistentDataPath, "appspot");
+            string[] spots = StandInServer.SpotNames;
+            StandInServer.ReloadSeconds = 11;
+            try {
+                Play p = new Play("AppSpot").Do("frames 150");
+                Assert.Contains("button: ", p.Gui());
+                Directory.Delete(dir, true);
+                StandInServer.SpotNames = new string[0];
+                p.Do("frames 700");
+                Assert.True(p.Saw("server: not found /android/ad/appspot/com.example."));
+                Assert.False(p.Saw("error:"));
+                Assert.DoesNotContain("button: ", p.Gui());
+            } finally { StandInServer.SpotNames = spots; StandInServer.ReloadSeconds = 300; }
         }
 
         [Fact]
@@ -197,6 +229,10 @@ namespace Tests {
             EventDelegateS.GameLoss();
             p.Do("frames 80");
             Assert.True(p.Saw("sound: Die") && p.Saw("sound: Game Over"));
+            int kept = hud.totalPoints;
+            p.Do("load Game;frames 2");
+            EventDelegateS.ItemCollected(5);
+            Assert.Equal(kept, hud.totalPoints);   // the old scene's HUD no longer listens
             int got = 0;
             DataCenter.ExtraPointsGainDelegate h = n => got += n;
             DataCenter.onPointsGain += h;

@@ -30,7 +30,7 @@ namespace Tests {
 
         [Fact]
         public void PointerHand_OpenHandFollowsMouseAndPressedHandShowsWhileHeld() {
-            Play p = new Play("Recorder").Do("mouse 240 400;frames 2");
+            Play p = new Play("Recorder").Do("mouse 240 400;frames 1");
             Assert.True(Vector3.Distance(new Vector3(0, 0, 1), Pos("PointerHand")) < 0.01f);
             Assert.Equal(99999f, Pos("PointerHandClick").x);
             p.Do("mouse 360 560;press;frames 2");
