@@ -127,6 +127,7 @@ namespace Tests {
         public void AppSpot_AnIconThatFailsToDownloadOnAReloadIsHidden() {
             string dir = Path.Combine(Application.persistentDataPath, "appspot");
             string[] spots = StandInServer.SpotNames;
+            int reload = StandInServer.ReloadSeconds;
             StandInServer.ReloadSeconds = 11;
             try {
                 Play p = new Play("AppSpot").Do("frames 150");
@@ -137,7 +138,7 @@ namespace Tests {
                 Assert.True(p.Saw("server: not found /android/ad/appspot/com.example."));
                 Assert.False(p.Saw("error:"));
                 Assert.DoesNotContain("button: ", p.Gui());
-            } finally { StandInServer.SpotNames = spots; StandInServer.ReloadSeconds = 300; }
+            } finally { StandInServer.SpotNames = spots; StandInServer.ReloadSeconds = reload; }
         }
 
         [Fact]
