@@ -251,7 +251,7 @@ namespace Tests {
         }
 
         [Fact]
-        public void Slip_ASteepLeftUpSwipeJumpsWithoutFiring() {
+        public void Swipes_ASteepLeftUpSwipeJumpsWithoutFiring() {
             Play p = Level(2);
             Swipe(p, -30, 60);
             Assert.False(Cc.isGrounded);
@@ -260,7 +260,7 @@ namespace Tests {
         }
 
         [Fact]
-        public void Slip_ALevelShorterThanTheTrackLoadsClosedByItsEndBlock() {
+        public void Track_ALevelShorterThanTheTrackLoadsClosedByItsEndBlock() {
             Play p = Level(1);
             Assert.Equal(new[] { "Start Block", "Tutorial Lane Block", "Tutorial Jump Block", "Tutorial Fire Block", "End Block" }, Names());
             Assert.True(Sp.isLastBlockSpawn);
@@ -268,7 +268,7 @@ namespace Tests {
         }
 
         [Fact]
-        public void Slip_ALevelOfNPrefabsRunsExactlyThoseBlocksWithinItsDistance() {
+        public void Track_ALevelOfNPrefabsRunsExactlyThoseBlocksWithinItsDistance() {
             Play p = Level(2);
             List<GameObject> seen = new List<GameObject>();
             for (int i = 0; i < 1500 && !Ms.isStopMove; i++) {
