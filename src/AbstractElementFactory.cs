@@ -20,7 +20,7 @@ public class AbstractElementFactory : Abstract {
 			element.gameObject.SetActive(true);
 			element.ReStart();
 		} else {
-			element = ((GameObject)Instantiate(elementPrefab)).GetComponent<AbstractTag>();
+			element = Instantiate(elementPrefab).GetComponent<AbstractTag>();
 			element.addFactory(this);
 		}
 		usedElements.Add(element);

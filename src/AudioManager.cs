@@ -47,7 +47,7 @@ public  class AudioManager : MonoBehaviour
 		OnPlayMusic +=HandleOnPlayMusic;
 		// The first AudioSource found plays music; the rest form the effect pool. At least one is
 		// required or [0] throws.
-		AudioSourceLIst = GetComponentsInChildren<AudioSource> ().OfType<AudioSource> ().ToList ();
+		AudioSourceLIst = GetComponentsInChildren<AudioSource> ().ToList ();
 		SoundAudio = AudioSourceLIst [0];
 		AudioSourceLIst.Remove (SoundAudio);
 	}

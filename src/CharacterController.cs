@@ -715,13 +715,13 @@ public class CharacterController : MonoBehaviour {
 	public void HandelCoinCollistion(Items its){
 		EventDelegateS.ItemCollected (its.CoinsGain);
 		ParticleSystem[] parts = its.GetComponentsInChildren<ParticleSystem> ();
-		if ((bool)its.GetComponent<ParticleSystem> ()) {
+		if (its.GetComponent<ParticleSystem> ()) {
 			its.GetComponent<ParticleSystem> ().Stop ();
 		}
 		foreach (ParticleSystem item in parts) {
 			item.Stop ();
 		}
-		if ((bool)its.Clip && PlayerPrefs.GetInt("SoundsActive", 1) == 1) {
+		if (its.Clip && PlayerPrefs.GetInt("SoundsActive", 1) == 1) {
 			GetComponent<AudioSource> ().PlayOneShot (its.Clip);
 		}
 		Destroy (its.gameObject);

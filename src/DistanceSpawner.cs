@@ -18,7 +18,7 @@ public class DistanceSpawner : MonoBehaviour {
             // z, and the marker then removes itself.
             if (CC.transform.position.z + Distance < transform.position.z)
             {
-                var temp = (GameObject)Instantiate(Item, transform.position, Quaternion.identity);
+                var temp = Instantiate(Item, transform.position, Quaternion.identity);
                 if (transform.parent != null)
                 {
                     temp.transform.parent = transform.parent;

@@ -34,7 +34,7 @@ public class MonsterBlast : MonoBehaviour
 						}
 				}
 		// mon must carry a SpawnAtDestroyer; debris spawns at its pose.
-		GameObject G = ((GameObject)Instantiate (mon.GetComponent<SpawnAtDestroyer> ().G, mon.transform.position, mon.transform.rotation));
+		GameObject G = Instantiate (mon.GetComponent<SpawnAtDestroyer> ().G, mon.transform.position, mon.transform.rotation);
 				G.SetActive (true);
 				
 				mon.SetActive (false);

@@ -48,7 +48,7 @@ public class MyAudioManager : MonoBehaviour {
         }
 
         // Subscribes so that PayClip calls play one-shots through this instance's AudioSource.
-        onPlayClip += new PlayAudioClipdelegate(HandleonPlayClip);
+        onPlayClip += HandleonPlayClip;
 
     }
 
@@ -73,7 +73,7 @@ public class MyAudioManager : MonoBehaviour {
         {
             MyAudioHelper a = FindObjectOfType(typeof(MyAudioHelper)) as MyAudioHelper;
 
-            if (a && Active == 1 && a.Ac && (GetComponent<AudioSource>().clip == null || GetComponent<AudioSource>().clip.name != ((AudioClip)a.Ac).name))
+            if (a && Active == 1 && a.Ac && (GetComponent<AudioSource>().clip == null || GetComponent<AudioSource>().clip.name != a.Ac.name))
             {
                 GetComponent<AudioSource>().clip = a.Ac;
                 GetComponent<AudioSource>().Play();

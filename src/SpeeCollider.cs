@@ -29,7 +29,7 @@ public class SpeeCollider : MonoBehaviour {
 				
 				// The effect joins the pickup's parent so it moves with the track piece. With no
 				// parent, it stays at the scene root.
-				GameObject effect = (GameObject)Instantiate(effectPrefab, transform.position, Quaternion.identity);
+				GameObject effect = Instantiate(effectPrefab, transform.position, Quaternion.identity);
 				if(transform.parent)
 				{
 					effect.transform.parent = transform.parent;
@@ -58,7 +58,7 @@ public class SpeeCollider : MonoBehaviour {
 			
 			if (effectPrefab) {
 				
-				GameObject effect = (GameObject)Instantiate(effectPrefab, transform.position, Quaternion.identity);
+				GameObject effect = Instantiate(effectPrefab, transform.position, Quaternion.identity);
 				
 				if(transform.parent)
 				{

@@ -66,7 +66,7 @@ public class StageBuilderHelper : MonoBehaviour {
 			foreach (clsSelectedItems item in Header.items) {
 
 				if (item.obj) {
-					GameObject obj = GameObject.Instantiate (item.obj) as GameObject;
+					GameObject obj = GameObject.Instantiate (item.obj);
 
 					// The parent is set first, so the local position and rotation below are
 					// relative to this piece.

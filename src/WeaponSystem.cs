@@ -37,7 +37,7 @@ public class WeaponSystem : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		Character = CharacterController.instance.transform.gameObject;
-		CharacterAnimations = Character.GetComponentsInChildren<Animation>(true).OfType<Animation>().ToList();
+		CharacterAnimations = Character.GetComponentsInChildren<Animation>(true).ToList();
 		instance = this;
 		ChangeWeapon(enumWeaponType.Sword,null);
 	}
@@ -109,8 +109,8 @@ public class WeaponSystem : MonoBehaviour {
 			}
 			if(Wepon.bullets==null)
 				return;
-			var bullet = (GameObject)Instantiate(Wepon.bullets, bulletSpawnPoint.transform.position, Quaternion.identity);
-			Bullet B = bullet.AddComponent<Bullet>() as Bullet;
+			var bullet = Instantiate(Wepon.bullets, bulletSpawnPoint.transform.position, Quaternion.identity);
+			Bullet B = bullet.AddComponent<Bullet>();
 			B.MoveSpeed = Wepon.bulletSpeed;
 			// stayTime is an absolute time: a bullet fired at 10 s with bulletTime 2 gets 12.
 			B.stayTime = Time.time+Wepon.bulletTime;
@@ -184,7 +184,7 @@ public class WeaponSystem : MonoBehaviour {
 
 		if(Wepon.WeponCollectEffect && collider)
 		{
-			var particel = (GameObject)Instantiate(Wepon.WeponCollectEffect,collider.transform.position,Quaternion.identity);
+			var particel = Instantiate(Wepon.WeponCollectEffect,collider.transform.position,Quaternion.identity);
 			if(collider.transform.parent)
 			{
 				particel.transform.parent = collider.transform.parent;

@@ -71,7 +71,7 @@ namespace DraraDor {
 			// Statics are set before Instantiate because the screen reads them in its own Start.
 			LevelCompleted.success = success;
 		
-			levelCompletedGameObj = Instantiate(levelCompletedPrefab) as GameObject;
+			levelCompletedGameObj = Instantiate(levelCompletedPrefab);
 		}
 	
 	

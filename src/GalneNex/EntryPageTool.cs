@@ -92,7 +92,7 @@ namespace GalneNex {
       if(null != this.landscapeGameObject) {
         Object.DestroyImmediate(this.landscapeGameObject);
       }
-      this.portraitGameObject = (GameObject) Instantiate(this.portraitPrefab);
+      this.portraitGameObject = Instantiate(this.portraitPrefab);
       // Strips "(Clone)" so the instance keeps the prefab's name, which GameObject.Find below
       // looks up.
       this.portraitGameObject.name = this.portraitGameObject.name.Replace("(Clone)",string.Empty);
@@ -119,7 +119,7 @@ namespace GalneNex {
       if(null != this.landscapeGameObject) {
         Object.DestroyImmediate(this.landscapeGameObject);
       }
-      this.landscapeGameObject = (GameObject) Instantiate(this.landscapePrefab);
+      this.landscapeGameObject = Instantiate(this.landscapePrefab);
       this.landscapeGameObject.name = this.landscapeGameObject.name.Replace("(Clone)",string.Empty);
       this.landscapeGameObject.SetActive(true);
       if(1 == PlayerPrefs.GetInt ("HomeButtonPressedInGame", 0)){
