@@ -391,12 +391,12 @@ public class AdPlayer : MonoBehaviour
 					if (debugMessages)
 						Debug.Log ("VAD---GetMyAdsPriorityList---->>>>> 8");
 					string[] tempArray = resultWeb.Split ("," [0]);
-					int tesun = 0;
+					int orderIndex = 0;
 					foreach (string parameter in tempArray) {
 						if (debugMessages)
 							Debug.Log ("VAD---priority---->>>>> " + parameter);
-						adOrder [tesun] = parameter;
-						tesun++;
+						adOrder [orderIndex] = parameter;
+						orderIndex++;
 					}
 					if (debugMessages)
 						Debug.Log ("VAD---GetMyAdsPriorityList---->>>>> 9");

@@ -41,7 +41,7 @@ public class CharacterController : MonoBehaviour {
     Vector3 RotateTO = Vector3.zero;
 	Vector3 MoveTo = new Vector3(0,-3,2.301394f);
 	Vector3 SimpleMoveTo = new Vector3(0,-3,2.301394f);
-	float m3 = 2.3f;
+	float wallDistance = 2.3f;
 	#region PLayerAnimationSpeed Design
 	public List<AnimationClass> Animations = new List<AnimationClass> ();
 	#endregion
@@ -81,7 +81,7 @@ public class CharacterController : MonoBehaviour {
 		WeaponSystem[] w = FindObjectsOfType(typeof(WeaponSystem)) as WeaponSystem[];
 		// The start target is the bottom-centre lane. isMoving is set so the player eases there
 		// from its spawn point.
-		MoveTo = new Vector3 (0, -m3, transform.position.z);
+		MoveTo = new Vector3 (0, -wallDistance, transform.position.z);
 		isMoving = true;
     }
 
@@ -113,28 +113,28 @@ public class CharacterController : MonoBehaviour {
 		}
 		//-------------------------------------------
 		if (isMoving) {
-			Vector3 Trala = Vector3.zero;
+			Vector3 target = Vector3.zero;
 			// While a roll is under way, the player eases toward the full target on every axis.
 			// Otherwise only the axis across the current wall moves, and the gravity axis is left
 			// to physics. For example, on Bottom or Top only x changes.
 			if (isRotateStart) {
-				Trala = MoveTo;
+				target = MoveTo;
 			} else {
 				switch (currentLanding) {
 				case enumCurrentLanding.Bottom:
 				case enumCurrentLanding.Top:
-					Trala = new Vector3 (MoveTo.x, transform.position.y, transform.position.z);
+					target = new Vector3 (MoveTo.x, transform.position.y, transform.position.z);
 					break;
 				case enumCurrentLanding.Left:
 				case enumCurrentLanding.Right:
-					Trala = new Vector3 (transform.position.x, MoveTo.y, transform.position.z);
+					target = new Vector3 (transform.position.x, MoveTo.y, transform.position.z);
 					break;
 				}
 			}
 			if (!isGameOver) {
 				// This lerp is an exponential approach. At 60 fps with MovementSpeed 20 it closes
 				// a third of the gap each frame and never lands exactly.
-				transform.position = Vector3.Lerp (transform.position, Trala, Time.deltaTime * MovementSpeed);
+				transform.position = Vector3.Lerp (transform.position, target, Time.deltaTime * MovementSpeed);
 			}
 		}
 		//-------------------------------------------
@@ -143,19 +143,19 @@ public class CharacterController : MonoBehaviour {
 		RoateCamer ();
 		//-------------------------------------------
 		if (isSimpleMoveStarted && !isGameOver && !isMoving && isGrounded) {
-			Vector3 Trala = Vector3.zero;
+			Vector3 target = Vector3.zero;
 			switch (currentLanding) {
 			case enumCurrentLanding.Bottom:
 			case enumCurrentLanding.Top:
-				Trala = new Vector3 (SimpleMoveTo.x, transform.position.y, transform.position.z);
+				target = new Vector3 (SimpleMoveTo.x, transform.position.y, transform.position.z);
 				break;
 			case enumCurrentLanding.Left:
 			case enumCurrentLanding.Right:
-				Trala = new Vector3 (transform.position.x, SimpleMoveTo.y, transform.position.z);
+				target = new Vector3 (transform.position.x, SimpleMoveTo.y, transform.position.z);
 				break;
 			}
 			if (!isGameOver) {
-				transform.position = Vector3.Lerp (transform.position, Trala, Time.deltaTime * MovementSpeed);
+				transform.position = Vector3.Lerp (transform.position, target, Time.deltaTime * MovementSpeed);
 			}
 			// The simple move ends once the player matches SimpleMoveTo within a tolerance of
 			// 0.01.
@@ -369,18 +369,18 @@ public class CharacterController : MonoBehaviour {
                     if (PlayerPrefs.GetInt("SoundsActive", 1) == 1 && RotationSound) {
                         GetComponent<AudioSource>().PlayOneShot(RotationSound);
                     }
-                    return new Vector3(0,-m3,transform.position.z); 
+                    return new Vector3(0,-wallDistance,transform.position.z); 
 				}else{
 					isMoving = true;
-					return new Vector3(0,-m3,transform.position.z); 
+					return new Vector3(0,-wallDistance,transform.position.z); 
 				}
 		case enumPos.BottomLeft:
 			
 			if(PreviosPostion == enumPos.Bottom){
 				isMoving = true;
-				// Side lanes sit 2 from the wall centre and walls sit m3 = 2.3 from the axis, so
-				// BottomLeft is (-2, -2.3, z).
-				return new Vector3 (-2,-m3,transform.position.z);
+				// Side lanes sit 2 from the wall centre and walls sit wallDistance = 2.3 from the
+				// axis, so BottomLeft is (-2, -2.3, z).
+				return new Vector3 (-2,-wallDistance,transform.position.z);
 			}else if(PreviosPostion == enumPos.LeftRigt){
 				
 				RotateTO = new Vector3 (0,0,0);
@@ -391,13 +391,13 @@ public class CharacterController : MonoBehaviour {
                 }
                 isMoving = true;
 				animationType = enumAnimationType.Run;
-				return new Vector3 (-2,-m3,transform.position.z);
+				return new Vector3 (-2,-wallDistance,transform.position.z);
 			}
 			break;
 		case enumPos.BottomRight:
 			if(PreviosPostion == enumPos.Bottom){
 				isMoving = true;
-				return new Vector3 (2,-m3,transform.position.z);
+				return new Vector3 (2,-wallDistance,transform.position.z);
 			}else if(PreviosPostion == enumPos.RightLeft){
 				RotateTO = new Vector3 (0,0,0);
 				currentLanding = enumCurrentLanding.Bottom;
@@ -407,7 +407,7 @@ public class CharacterController : MonoBehaviour {
                 if (PlayerPrefs.GetInt("SoundsActive", 1) == 1 && RotationSound) {
                     GetComponent<AudioSource>().PlayOneShot(RotationSound);
                 }
-                return new Vector3 (2,-m3,transform.position.z);
+                return new Vector3 (2,-wallDistance,transform.position.z);
 			}
 			break;
 			case enumPos.Left:
@@ -420,15 +420,15 @@ public class CharacterController : MonoBehaviour {
                 if (PlayerPrefs.GetInt("SoundsActive", 1) == 1 && RotationSound) {
                     GetComponent<AudioSource>().PlayOneShot(RotationSound);
                 }
-                return new Vector3(-m3,0,transform.position.z);
+                return new Vector3(-wallDistance,0,transform.position.z);
 			}else{
 				isMoving = true;
-				return new Vector3(-m3,0,transform.position.z);
+				return new Vector3(-wallDistance,0,transform.position.z);
 			}
 		case enumPos.LeftLeft:
 			if(PreviosPostion == enumPos.Left){
 				isMoving = true;
-				return new Vector3(-m3,2,transform.position.z);
+				return new Vector3(-wallDistance,2,transform.position.z);
 			}else if(PreviosPostion == enumPos.TopRight){
 				RotateTO = new Vector3 (0,0,-90);
 				currentLanding = enumCurrentLanding.Left;
@@ -438,13 +438,13 @@ public class CharacterController : MonoBehaviour {
                 if (PlayerPrefs.GetInt("SoundsActive", 1) == 1 && RotationSound) {
                     GetComponent<AudioSource>().PlayOneShot(RotationSound);
                 }
-                return new Vector3(-m3,2,transform.position.z);
+                return new Vector3(-wallDistance,2,transform.position.z);
 			}
 			break;
 		case enumPos.LeftRigt:
 			if(PreviosPostion == enumPos.Left){
 				isMoving = true;
-				return new Vector3(-m3,-2,transform.position.z);
+				return new Vector3(-wallDistance,-2,transform.position.z);
 			}else if(PreviosPostion == enumPos.BottomLeft){
 				RotateTO = new Vector3 (0,0,-90);
 				currentLanding = enumCurrentLanding.Left;
@@ -454,7 +454,7 @@ public class CharacterController : MonoBehaviour {
                 if (PlayerPrefs.GetInt("SoundsActive", 1) == 1 && RotationSound) {
                     GetComponent<AudioSource>().PlayOneShot(RotationSound);
                 }
-                return new Vector3(-m3,-2,transform.position.z);
+                return new Vector3(-wallDistance,-2,transform.position.z);
 			}
 			break;
 		case enumPos.Top:
@@ -469,17 +469,17 @@ public class CharacterController : MonoBehaviour {
                 if (PlayerPrefs.GetInt("SoundsActive", 1) == 1 && RotationSound) {
                     GetComponent<AudioSource>().PlayOneShot(RotationSound);
                 }
-                return new Vector3(0,m3,transform.position.z);
+                return new Vector3(0,wallDistance,transform.position.z);
 			}else{
 				isMoving = true;
-				return new Vector3(0,m3,transform.position.z);
+				return new Vector3(0,wallDistance,transform.position.z);
 			}
 		case enumPos.TopLeft:
 			if(PreviosPostion == enumPos.Top){
 				isMoving = true;
 				// With the view rolled 180 degrees on the top wall, screen left is world +x, so
 				// TopLeft sits at x = 2.
-				return new Vector3 (2,m3,transform.position.z);
+				return new Vector3 (2,wallDistance,transform.position.z);
 			}else if(PreviosPostion == enumPos.RigitRight){
 				
 				RotateTO = new Vector3 (0,0,-180);
@@ -490,13 +490,13 @@ public class CharacterController : MonoBehaviour {
                 if (PlayerPrefs.GetInt("SoundsActive", 1) == 1 && RotationSound) {
                     GetComponent<AudioSource>().PlayOneShot(RotationSound);
                 }
-                return new Vector3 (2,m3,transform.position.z);
+                return new Vector3 (2,wallDistance,transform.position.z);
 			}
 			break;
 		case enumPos.TopRight:
 			if(PreviosPostion == enumPos.Top){
 				isMoving = true;
-				return new Vector3 (-2,m3,transform.position.z);
+				return new Vector3 (-2,wallDistance,transform.position.z);
 			}else if(PreviosPostion == enumPos.LeftLeft){
 				RotateTO = new Vector3 (0,0,-180);
 				currentLanding = enumCurrentLanding.Top;
@@ -506,7 +506,7 @@ public class CharacterController : MonoBehaviour {
                 if (PlayerPrefs.GetInt("SoundsActive", 1) == 1 && RotationSound) {
                     GetComponent<AudioSource>().PlayOneShot(RotationSound);
                 }
-                return new Vector3 (-2,m3,transform.position.z);
+                return new Vector3 (-2,wallDistance,transform.position.z);
 			}
 			break;
 		case enumPos.Right:
@@ -519,15 +519,15 @@ public class CharacterController : MonoBehaviour {
                 if (PlayerPrefs.GetInt("SoundsActive", 1) == 1 && RotationSound) {
                     GetComponent<AudioSource>().PlayOneShot(RotationSound);
                 }
-                return new Vector3(m3,0,transform.position.z);
+                return new Vector3(wallDistance,0,transform.position.z);
 			}else{
 				isMoving = true;
-				return new Vector3(m3,0,transform.position.z);
+				return new Vector3(wallDistance,0,transform.position.z);
 			}
 		case enumPos.RightLeft:
 			if(PreviosPostion == enumPos.Right){
 				isMoving = true;
-				return new Vector3(m3,-2,transform.position.z);
+				return new Vector3(wallDistance,-2,transform.position.z);
 			}else if(PreviosPostion == enumPos.BottomRight){
 				RotateTO = new Vector3 (0,0,90);
 				currentLanding = enumCurrentLanding.Right;
@@ -537,13 +537,13 @@ public class CharacterController : MonoBehaviour {
                 if (PlayerPrefs.GetInt("SoundsActive", 1) == 1 && RotationSound) {
                     GetComponent<AudioSource>().PlayOneShot(RotationSound);
                 }
-                return new Vector3(m3,-2,transform.position.z);
+                return new Vector3(wallDistance,-2,transform.position.z);
 			}
 			break;
 		case enumPos.RigitRight:
 			if(PreviosPostion == enumPos.Right){
 				isMoving = true;
-				return new Vector3(m3,2,transform.position.z);
+				return new Vector3(wallDistance,2,transform.position.z);
 			}else if(PreviosPostion == enumPos.TopLeft){
 				RotateTO = new Vector3 (0,0,90);
 				currentLanding = enumCurrentLanding.Right;
@@ -553,7 +553,7 @@ public class CharacterController : MonoBehaviour {
                 if (PlayerPrefs.GetInt("SoundsActive", 1) == 1 && RotationSound) {
                     GetComponent<AudioSource>().PlayOneShot(RotationSound);
                 }
-                return new Vector3(m3,2,transform.position.z);
+                return new Vector3(wallDistance,2,transform.position.z);
 			}
 			break;
 		}
@@ -568,40 +568,40 @@ public class CharacterController : MonoBehaviour {
 	public Vector3 SetCorrectPostion(){
 		switch (CurrentPostion) {
 		case enumPos.Bottom:
-			SimpleMoveTo = new Vector3(0,-m3,transform.position.z); 
+			SimpleMoveTo = new Vector3(0,-wallDistance,transform.position.z); 
 			break;
 		case enumPos.BottomLeft:
-			SimpleMoveTo = new Vector3(-2,-m3,transform.position.z); 
+			SimpleMoveTo = new Vector3(-2,-wallDistance,transform.position.z); 
 			break;
 		case enumPos.BottomRight:
-			SimpleMoveTo = new Vector3 (2,-m3,transform.position.z);
+			SimpleMoveTo = new Vector3 (2,-wallDistance,transform.position.z);
 			break;
 		case enumPos.Left:
-			SimpleMoveTo = new Vector3(-m3,0,transform.position.z); 
+			SimpleMoveTo = new Vector3(-wallDistance,0,transform.position.z); 
 			break;
 		case enumPos.LeftLeft:
-			SimpleMoveTo = new Vector3(-m3,2,transform.position.z); 
+			SimpleMoveTo = new Vector3(-wallDistance,2,transform.position.z); 
 			break;
 		case enumPos.LeftRigt:
-			SimpleMoveTo = new Vector3(-m3,-2,transform.position.z); 
+			SimpleMoveTo = new Vector3(-wallDistance,-2,transform.position.z); 
 			break;
 		case enumPos.Top:
-			SimpleMoveTo = new Vector3(0,m3,transform.position.z); 
+			SimpleMoveTo = new Vector3(0,wallDistance,transform.position.z); 
 			break;
 		case enumPos.TopLeft:
-			SimpleMoveTo = new Vector3 (2,m3,transform.position.z);
+			SimpleMoveTo = new Vector3 (2,wallDistance,transform.position.z);
 			break;
 		case enumPos.TopRight:
-			SimpleMoveTo = new Vector3 (-2,m3,transform.position.z);
+			SimpleMoveTo = new Vector3 (-2,wallDistance,transform.position.z);
 			break;
 		case enumPos.Right:
-			SimpleMoveTo = new Vector3(m3,0,transform.position.z); 
+			SimpleMoveTo = new Vector3(wallDistance,0,transform.position.z); 
 			break;
 		case enumPos.RightLeft:
-			SimpleMoveTo = new Vector3(m3,-2,transform.position.z); 
+			SimpleMoveTo = new Vector3(wallDistance,-2,transform.position.z); 
 			break;
 		case enumPos.RigitRight:
-			SimpleMoveTo = new Vector3(m3,2,transform.position.z); 
+			SimpleMoveTo = new Vector3(wallDistance,2,transform.position.z); 
 			break;
 		}
 		return Vector3.zero;

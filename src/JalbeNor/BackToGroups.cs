@@ -18,14 +18,15 @@ public class BackToGroups : MonoBehaviour {
 		}else {
 			GetComponent<Renderer>().enabled = true;
 		}
-			// b marks a press start (touch Began or mouse down) and only gates ButtonActionStart.
-			bool b = false;
+			// isStart marks a press start (touch Began or mouse down) and only gates
+			// ButtonActionStart.
+			bool isStart = false;
 	        if ( Input.touchCount > 0 ) {
 				if (Input.GetTouch(0).phase.Equals(TouchPhase.Moved)){
 	      		  currTouchPos = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
 				} else if (Input.GetTouch(0).phase.Equals(TouchPhase.Began)){
 	      		  currTouchPos = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
-					b=true;
+					isStart=true;
 				} else{
 					// Stationary, Ended and Canceled touches are ignored.
 					return;
@@ -34,7 +35,7 @@ public class BackToGroups : MonoBehaviour {
 				currTouchPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			} else if (Input.GetMouseButtonDown(0)){
 		      	currTouchPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-				b=true;
+				isStart=true;
 			}else{
 				return;
 			}
@@ -47,7 +48,7 @@ public class BackToGroups : MonoBehaviour {
 		                         transform.lossyScale.y);
 		
 		      if (rect.Contains(new Vector3(currTouchPos.x, currTouchPos.y, 0))){
-				if (b){
+				if (isStart){
 		          transform.SendMessage("ButtonActionStart",
 		                                  currTouchPos, 
 		                                  SendMessageOptions.DontRequireReceiver);

@@ -18,14 +18,14 @@ public class ButtonEntryPage : MonoBehaviour {
 	private void Update () {
 		// Always visible, unlike BackToGroups.
 		this.GetComponent<Renderer>().enabled = true;
-			bool b = false;
+			bool isStart = false;
 
 	        if ( Input.touchCount > 0 ) {
 				if (Input.GetTouch(0).phase.Equals(TouchPhase.Moved)){
 	      		  currTouchPos = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
 				} else if (Input.GetTouch(0).phase.Equals(TouchPhase.Began)){
 	      		  currTouchPos = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
-					b=true;
+					isStart=true;
 				} else{
 					return;
 				}
@@ -33,7 +33,7 @@ public class ButtonEntryPage : MonoBehaviour {
 				currTouchPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			} else if (Input.GetMouseButtonDown(0)){
 		      	currTouchPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-				b=true;
+				isStart=true;
 			}else{
 				return;
 			}
@@ -44,7 +44,7 @@ public class ButtonEntryPage : MonoBehaviour {
 		                         transform.lossyScale.y);
 		
 		      if (rect.Contains(new Vector3(currTouchPos.x, currTouchPos.y, 0))){
-				if (b){
+				if (isStart){
 		          transform.SendMessage("ButtonActionStart",
 		                                  currTouchPos, 
 		                                  SendMessageOptions.DontRequireReceiver);

@@ -70,14 +70,14 @@ namespace JalbeNor {
 			if (!isUnlocked || isComingSoon){
 				return;
 			}
-			bool b = false;
+			bool isStart = false;
 
 	        if ( Input.touchCount > 0 ) {
 				if (Input.GetTouch(0).phase.Equals(TouchPhase.Moved)){
 	      		  currTouchPos = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
 				} else if (Input.GetTouch(0).phase.Equals(TouchPhase.Began)){
 	      		  currTouchPos = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
-					b=true;
+					isStart=true;
 				} else{
 					return;
 				}
@@ -85,7 +85,7 @@ namespace JalbeNor {
 				currTouchPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			} else if (Input.GetMouseButtonDown(0)){
 		      	currTouchPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-				b=true;
+				isStart=true;
 			}else{
 				return;
 			}
@@ -103,7 +103,7 @@ namespace JalbeNor {
 				if (Vector3.Distance(groupPage.transform.position,groupPage.targetPos)>0.1f){
 					return;
 				}
-				if (b){
+				if (isStart){
 		          transform.SendMessage("ButtonActionStart",
 		                                  currTouchPos, 
 		                                  SendMessageOptions.DontRequireReceiver);
