@@ -18,6 +18,6 @@ public class CalculateAngle : MonoBehaviour {
     public static float RadToDegree(float radius)
     {
         // Example: 3.1415927 radians gives 180 degrees.
-        return radius * 180.0f / 3.1415927f; 
+        return radius * 180.0f / Mathf.PI; 
     }
 }

@@ -679,13 +679,13 @@ public class CharacterController : MonoBehaviour {
 					GetComponent<Rigidbody> ().velocity = Vector3.up * JPower;
 					break;
 				case enumCurrentLanding.Left:
-					GetComponent<Rigidbody> ().velocity = new Vector3 (1,0,0) * JPower;
+					GetComponent<Rigidbody> ().velocity = Vector3.right * JPower;
 					break;
 				case enumCurrentLanding.Top:
 					GetComponent<Rigidbody> ().velocity = Vector3.down * JPower;
 					break;
 				case enumCurrentLanding.Right:
-					GetComponent<Rigidbody> ().velocity = new Vector3 (-1,0,0) * JPower;
+					GetComponent<Rigidbody> ().velocity = Vector3.left * JPower;
 					break;
 				}
 				if (isDoubleJumpStarted) {

@@ -99,7 +99,7 @@ public class MoveStage : MonoBehaviour {
 		CurrentRunningSpeed = tempSpeed;
 		// Blocks move toward negative z while the player stays in place, and distance adds up from
 		// that move.
-		Vector3 Direction  = new Vector3(0,0,-1) * (tempSpeed * Time.deltaTime);
+		Vector3 Direction  = Vector3.back * (tempSpeed * Time.deltaTime);
 		totalMetersTraveld += Mathf.Abs(Direction.z);
 
         foreach (GameObject G in Blockes)

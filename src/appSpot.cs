@@ -588,7 +588,7 @@ public class appSpot : MonoBehaviour
 				myProportionLoad=adjustImageWidth;
 			}
 		
-			GUI.color = new Color(1, 1, 1, 1);
+			GUI.color = Color.white;
 			Matrix4x4 tempMat = GUI.matrix;
 		
 		
