@@ -901,7 +901,6 @@ public class CharacterController : MonoBehaviour {
 	public void UpdateSpeed(){
 		// Animation speed scales with stage speed. Running speed 20 with SpeedFactor 10 plays at
 		// 2x. SpeedFactor must not be zero.
-		float f0 = 1/SpeedFactor * MoveStage.Instance.CurrentRunningSpeed;
-		animator.speed = f0;
+		animator.speed = 1/SpeedFactor * MoveStage.Instance.CurrentRunningSpeed;
 	}
 }
